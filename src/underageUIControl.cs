@@ -1,0 +1,37 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UnderageUIControl : MonoBehaviour {
+
+    void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+
+    public void EnterAnim()
+    {
+        GetComponent<Animation>().Play("UIEnterAnim");
+    }
+
+    public void OutAnim()
+    {
+        GameObject.Find("uiManager").GetComponent<UIManager>().PlayOnButtonAudio();
+        GetComponent<Animation>().Play("UIOutAnim");
+        UIManager.instance.PlayOnButtonAudio();
+    }
+
+    public void OnOKButton()
+    {
+        // The flag is set before the exit animation starts.
+        SDKManager.IsShowUnderageUI = true;
+        OutAnim();
+    }
+
+    public void DestroyThis()
+    {
+        Destroy(gameObject);
+    }
+}
