@@ -26,7 +26,7 @@ public class BossModel : MonoBehaviour
 
     // Difficulty-Capability System
     public enum BossCapa { Prestige /*knowledge*/, SeedMoney, Capa/*ability*/, Leadership }
-    public static int BossCapaCount = 4;
+    public const int BossCapaCount = 4;
     public float[] CapaNum = new float[BossCapaCount];
     public float[] CapaExp = new float[BossCapaCount];
     public float[] CapaLevel = new float[BossCapaCount];
@@ -357,13 +357,13 @@ public class BossModel : MonoBehaviour
         QuestionModel quesM = GameObject.Find("questionModel").GetComponent<QuestionModel>();
         m_his.companyName = companyName;
         m_his.rank = CompanyRank.ToString("f0");
-        m_his.Assets = uiM.dataNormali(quesM.CompanyAssetsMax);
+        m_his.Assets = uiM.dataNormali(quesM.CompanyAssetsMax, 1);
         m_his.gameName = gameName;
         m_his.gameType = gameType;
         m_his.gameRank = GameRank;
         m_his.time = time;
-        m_his.dau = uiM.dataNormali(dau);
-        m_his.profit = uiM.dataNormali(profit);
+        m_his.dau = uiM.dataNormali(dau, 1);
+        m_his.profit = uiM.dataNormali(profit, 1);
         HistoryList.Add(m_his);
         Debug.Log("His count = " + HistoryList.Count);
     }

@@ -38,9 +38,9 @@ public class CompanyRankUIControl : MonoBehaviour
             QuestionModel.instance.CompanyRankMax = QuestionModel.instance.CompanyRank;
         }
 
-        // Outside the top ten, the first ten rows show the leaders. Row 11 shows the player with
-        // their real rank.
-        if (m_rank >= 11)
+        // m_rank is the zero-based list position. Outside the top ten, the first ten rows show the
+        // leaders. Row 11 shows the player with their real rank.
+        if (m_rank >= 10)
         {
             for (int i = 0; i < 10; i++)
             {
@@ -49,7 +49,7 @@ public class CompanyRankUIControl : MonoBehaviour
             }
             GameObject.Find("Canvas/Gen/CompanyRankPanel/back/RankPanel/mask/RankPanel/CompayPanel11/CompanyName").GetComponent<Text>().text = QuestionModel.instance.companyName;
             GameObject.Find("Canvas/Gen/CompanyRankPanel/back/RankPanel/mask/RankPanel/CompayPanel11/CompanyAssests").GetComponent<Text>().text = UIManager.instance.dataNormali(QuestionModel.currentData[1], 1);
-            GameObject.Find("Canvas/Gen/CompanyRankPanel/back/RankPanel/mask/RankPanel/CompayPanel11/RankNum").GetComponent<Text>().text = m_rank.ToString();
+            GameObject.Find("Canvas/Gen/CompanyRankPanel/back/RankPanel/mask/RankPanel/CompayPanel11/RankNum").GetComponent<Text>().text = (m_rank + 1).ToString();
         }
         else
         {

@@ -93,7 +93,7 @@ public class GameManage : MonoBehaviour
     public int LastPlayYear;
     public int LastPlayMonth;
     public int LastPlayDay;
-    public float PlayTimeMax = 20;
+    public float PlayTimeMax = 5400;//1.5小时
 
     public static GameState gameState;
     public GameState lastGameState;
@@ -711,8 +711,8 @@ public class GameManage : MonoBehaviour
                 m_CompanyAssests.Assests = float.Parse(allStringList[h][2]);
 
                 if (debug) Debug.Log(m_CompanyAssests.Rank + "  " + m_CompanyAssests.CompanyName);
+                CompanyAssestsList.Add(m_CompanyAssests);
             }
-            CompanyAssestsList.Add(m_CompanyAssests);
         }
 
         SortCompanyList();
@@ -850,8 +850,8 @@ public class GameManage : MonoBehaviour
                 m_RandEventSt.param = float.Parse(allStringList[h][j]);
 
                 if (debug) Debug.Log(m_RandEventSt.index + "  " + m_RandEventSt.EventText + "   " + m_RandEventSt.AssRatio);
+                RandEventList.Add(m_RandEventSt);
             }
-            RandEventList.Add(m_RandEventSt);
         }
     }
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using syy.tpf.sdk;
-using syy.tpf.sdk.functions;
 
 /// <summary>
 /// Growth screen: copies the boss stats on entry, then steps exp bars and gold toward their goals

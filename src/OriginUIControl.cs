@@ -1,4 +1,3 @@
-using AnyPlatform;
 using System.Collections;
 using System.Collections.Generic;
 using System.Security.Cryptography;
@@ -71,7 +70,8 @@ public class OriginUIControl : MonoBehaviour
         }
         SoundContrl.instance.PlayBGM();
         ShowHistory();
-        GameObject.Find("Canvas/Gen/OriginPanel/Gen/HistoryPanel/Scrollbar").GetComponent<Scrollbar>().value = 0.01f;
+        // transform.Find also reaches the scrollbar while ShowHistory has hidden its panel.
+        transform.Find("Gen/HistoryPanel/Scrollbar").GetComponent<Scrollbar>().value = 0.01f;
 
         if (AdsManager.instance.isVideoReady(AdsManager.instance.getVideoCodeId(AdsManager.VideoSceneName.CompanyName))==false)
         {
@@ -168,7 +168,7 @@ public class OriginUIControl : MonoBehaviour
         else
         {
 
-            UIM.ShowChoiceBoxUI("重新开始游戏将会清空当前数据", "确认", "取消", gameObject, OnRestartGame);
+            UIM.ShowChoiceBoxUI("重新开始游戏将会清空当前数据", "确认", "取消", gameObject, OnRestartGame, null);
         }
         yield break;
     }
@@ -267,11 +267,11 @@ public class OriginUIControl : MonoBehaviour
         }
         else if (SaveDataModel.Data.SaveDataVersion != GameManage.instance.SaveDataVersion)
         {
-            UIM.ShowChoiceBoxUI("你的存储数据版本过旧，需要重新开始", "确认", "取消", gameObject, OnRestartGame);
+            UIM.ShowChoiceBoxUI("你的存储数据版本过旧，需要重新开始", "确认", "取消", gameObject, OnRestartGame, null);
         }
         else if (GameManage.instance.CheckSaveData() == false)
         {
-            UIM.ShowChoiceBoxUI("你的存储数据不完整，需要重新开始新游戏", "确认", "取消", gameObject, OnRestartGame);
+            UIM.ShowChoiceBoxUI("你的存储数据不完整，需要重新开始新游戏", "确认", "取消", gameObject, OnRestartGame, null);
         }
         else if (GameManage.instance.CheckUnderagePlayTime() == 1)
         {

@@ -140,7 +140,7 @@ public class OverUIControl : MonoBehaviour
         {
             myCompanyRankMax = GameManage.instance.CountCompanyRank(QuestionModel.instance.companyName, QuestionModel.currentData[1]);
         }
-        transform.Find("back/Info/Rank/num").GetComponent<Text>().text = myCompanyRankMax.ToString("f0");
+        transform.Find("back/Info/Rank/num").GetComponent<Text>().text = (myCompanyRankMax + 1).ToString("f0");
         transform.Find("back/Info/Assest/num").GetComponent<Text>().text = UIManager.instance.dataNormali(QuestionModel.instance.CompanyAssetsMax, 1);
         List<QuestionModel.GameHisSt> myTGameList = QuestionModel.instance.GetTopThreeGame();
         for (int i = 0; i < myTGameList.Count; i++)

@@ -250,7 +250,7 @@ public class QuestionModel : MonoBehaviour
     {//项目数据需要设置，开始的时候设置一次，项目结束的时候调整一次
      //在项目刚结束的时候 还需要一个currentData
         gameStage = Stage.Idle;
-        LastProjectTigger = isProjectTigger;
+        LastProjectTigger = new List<tiggerType>(isProjectTigger);
         isProjectTigger.Clear();
         instance.ClearPendingQuestionsList(EventType.Question);
         currentData[0] = 0f;
@@ -269,8 +269,8 @@ public class QuestionModel : MonoBehaviour
             temp.Bills = 0f;
             temp.Income = 0f;
             temp.Player = 0f;
-            temp.Bug = 0f;
             bugInProj -= temp.Bug;
+            temp.Bug = 0f;
             temp.Division = 0.5f;
             temp.isSolveBug = false;
             temp.isAdvert = false;
@@ -280,7 +280,7 @@ public class QuestionModel : MonoBehaviour
         }
         currentData[2] = bugInProj - BossModel.instance.GetCapaNum()[2] > 0 ? bugInProj - BossModel.instance.GetCapaNum()[2] : 0;
         SelfBug = currentData[2];
-        changeOneData("Self", BossModel.instance.GetCapaNum()[3], 3, false);
+        changeOneData("self", BossModel.instance.GetCapaNum()[3], 3, false);
         GameMaxYear = 2;
         gameDura = GameMaxYear * 52;
     }
@@ -492,7 +492,7 @@ public class QuestionModel : MonoBehaviour
         }
         for (int i = 0; i < result.Length; i++)
         {
-            if (i != 2 || i != 0)
+            if (i != 2 && i != 0)
             {
                 currentData[i] += result[i];
             }
@@ -1967,7 +1967,7 @@ public class QuestionModel : MonoBehaviour
         float Result = 0f;
         // The target "self" changes only the total. The target "ave" splits the amount evenly
         // across live platforms, or falls back to the total when there are none. Any other name
-        // goes to the first live platform in the list. No platform ever goes below 0.
+        // goes to the live platform of that name. No platform ever goes below 0.
         if (m_PlatName == "self")
         {
             Result = m_Bug;
@@ -2015,7 +2015,7 @@ public class QuestionModel : MonoBehaviour
 
         for (int i = 0; i < CurrPlatList.Count; i++)
         {
-            if (CurrPlatList[i].isOnPlat)
+            if (CurrPlatList[i].isOnPlat && CurrPlatList[i].PlatName == m_PlatName)
             {
                 PlatDataSt temp = CurrPlatList[i];
                 if (temp.Bug + m_Bug > 0)
@@ -2085,7 +2085,7 @@ public class QuestionModel : MonoBehaviour
 
         for (int i = 0; i < CurrPlatList.Count; i++)
         {
-            if (CurrPlatList[i].isOnPlat)
+            if (CurrPlatList[i].isOnPlat && CurrPlatList[i].PlatName == m_PlatName)
             {
                 PlatDataSt temp = CurrPlatList[i];
                 if (temp.Player + m_Player > 0)
@@ -2485,31 +2485,31 @@ public class QuestionModel : MonoBehaviour
         float tempBug = currentData[2] * 200;
         if (currentData[5] < 500)
         {
-            changeOneData("Self", tempCapaPlus * 1f - tempBug * 0.3f, 0, true);
+            changeOneData("self", tempCapaPlus * 1f - tempBug * 0.3f, 0, true);
         }
         else if (currentData[5] < 1200)
         {
-            changeOneData("Self", tempCapaPlus * 2f - tempBug * 0.6f, 0, true);
+            changeOneData("self", tempCapaPlus * 2f - tempBug * 0.6f, 0, true);
         }
         else if (currentData[5] < 1800)
         {
-            changeOneData("Self", tempCapaPlus * 4f - tempBug * 1.2f, 0, true);
+            changeOneData("self", tempCapaPlus * 4f - tempBug * 1.2f, 0, true);
         }
         else if (currentData[5] < 2500)
         {
-            changeOneData("Self", tempCapaPlus * 7f - tempBug * 2.1f, 0, true);
+            changeOneData("self", tempCapaPlus * 7f - tempBug * 2.1f, 0, true);
         }
         else if (currentData[5] < 2900)
         {
-            changeOneData("Self", tempCapaPlus * 12f - tempBug * 3.6f, 0, true);
+            changeOneData("self", tempCapaPlus * 12f - tempBug * 3.6f, 0, true);
         }
         else if (currentData[5] < 3300)
         {
-            changeOneData("Self", tempCapaPlus * 20f - tempBug * 6f, 0, true);
+            changeOneData("self", tempCapaPlus * 20f - tempBug * 6f, 0, true);
         }
         else
         {
-            changeOneData("Self", tempCapaPlus * 30f - tempBug * 9f, 0, true);
+            changeOneData("self", tempCapaPlus * 30f - tempBug * 9f, 0, true);
         }
     }
 

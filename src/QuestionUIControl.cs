@@ -392,7 +392,7 @@ public class QuestionUIControl : MonoBehaviour {
             // for right, e.g. index 5 gives 10 and 11.
             questionModel.setTigger(questionCurrent.index * 2, gameM.weekCurr);
         }
-        else if (questionCurrent.eventType == QuestionModel.EventType.Event)
+        else if (questionCurrent.eventType == QuestionModel.EventType.WorldEvent)
         {
             questionModel.AddEventToGameTigger(questionCurrent.index, 1);
         }
@@ -445,7 +445,7 @@ public class QuestionUIControl : MonoBehaviour {
         {
             questionModel.setTigger(questionCurrent.index * 2 + 1, gameM.weekCurr);
         }
-        else if (questionCurrent.eventType == QuestionModel.EventType.Event)
+        else if (questionCurrent.eventType == QuestionModel.EventType.WorldEvent)
         {
             questionModel.AddEventToGameTigger(questionCurrent.index, 2);
         }

@@ -54,7 +54,7 @@ public class RecordUIControl : MonoBehaviour
 
         // All-time bests; rankings are shown rounded, large amounts go through dataNormali with
         // one decimal.
-        GameObject.Find("Canvas/Gen/RecordPanel/back/Panel/mask/Panel/RecordTitle/RecordNum1/num").GetComponent<UnityEngine.UI.Text>().text = BossM.HisMaxCompanyRank.ToString("f0");
+        GameObject.Find("Canvas/Gen/RecordPanel/back/Panel/mask/Panel/RecordTitle/RecordNum1/num").GetComponent<UnityEngine.UI.Text>().text = (BossM.HisMaxCompanyRank + 1).ToString("f0");
         GameObject.Find("Canvas/Gen/RecordPanel/back/Panel/mask/Panel/RecordTitle/RecordNum2/num").GetComponent<UnityEngine.UI.Text>().text = uiM.dataNormali(BossM.HisMaxCompanyAss, 1);
         GameObject.Find("Canvas/Gen/RecordPanel/back/Panel/mask/Panel/RecordTitle/RecordNum3/num").GetComponent<UnityEngine.UI.Text>().text = BossM.HisMaxRank.ToString("f0");
         GameObject.Find("Canvas/Gen/RecordPanel/back/Panel/mask/Panel/RecordTitle/RecordNum4/num").GetComponent<UnityEngine.UI.Text>().text = uiM.dataNormali(BossM.HisMaxDauSum, 1);

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
-using syyx.apm;
-using syyx.tpfsdk;
 
 /// <summary>
 /// Scene-wide access point; Awake overwrites it, so if several copies exist the last one to wake
@@ -187,11 +185,11 @@ public class SpecialEventModel : MonoBehaviour
                     m_Para = (PersonModel.PersonSt)m_Para;
                 }
                 bool PreJudge = true;
-                // Stage filter. none always passes, Game passes in either Develop or Opera, and
+                // Stage filter. all always passes, Game passes in either Develop or Opera, and
                 // any other value needs an exact match with the current stage.
                 switch (tempSe.LimitStage)
                 {
-                    case QuestionModel.Stage.none:
+                    case QuestionModel.Stage.all:
                         break;
                     case QuestionModel.Stage.Game:
                         if ((QuestionModel.gameStage != QuestionModel.Stage.Develop) && (QuestionModel.gameStage != QuestionModel.Stage.Opera))
@@ -571,7 +569,7 @@ public class SpecialEventModel : MonoBehaviour
     {
         bool temp = false;
 
-        if (m_Person.profession != PersonModel.vocation.Operation)
+        if (m_Person.profession != PersonModel.vocation.Opera)
         {
             temp = false;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using syyx.apm;
 
 
 public class TopHelpControl:MonoBehaviour

@@ -142,7 +142,7 @@ public class commentModel : MonoBehaviour {
         {
             bool isRandomSucc = true;
             // A type of All matches any game type.
-            if (tmpComment.type != QuestionModel.GameType.All && tmpComment.type != questionM.gameType) continue;
+            if (tmpComment.type != QuestionModel.GameType.common && tmpComment.type != questionM.gameType) continue;
             //week
             if (tmpComment.WeekMax == -1)
             {
@@ -152,7 +152,7 @@ public class commentModel : MonoBehaviour {
             {
                 if (gameM.weekCurr < tmpComment.WeekMin || gameM.weekCurr > tmpComment.WeekMax) isRandomSucc = false;
             }
-            if (tmpComment.type != QuestionModel.GameType.All && tmpComment.type != questionM.gameType) continue;
+            if (tmpComment.type != QuestionModel.GameType.common && tmpComment.type != questionM.gameType) continue;
             // data
             for (int x = 0; x < QuestionModel.dataCount; x++)
             {
@@ -186,8 +186,8 @@ public class commentModel : MonoBehaviour {
             //check pre question
             bool isReady = false;
             // This needs one para entry whose question index appears in isProjectTigger and whose
-            // week is -1 or has elapsed. With a week of 2 and a trigger at week 5, the entry is
-            // ready from week 8, since the comparison is strict.
+            // week is -1 or still within its window. With a week of 2 and a trigger at week 5, the
+            // entry counts until week 7, since the comparison is strict.
             if (tmpComment.paraPreQuestion.Count > 0)
             {
                 foreach (QuestionModel.tiggerType tmpQD1 in tmpComment.paraPreQuestion)
@@ -196,7 +196,7 @@ public class commentModel : MonoBehaviour {
                         foreach (QuestionModel.tiggerType tmpQD2 in questionM.isProjectTigger)
                         {
                             if (tmpQD1.index == tmpQD2.index){
-                                if (tmpQD1.week == -1 || tmpQD1.week + tmpQD2.week < gameM.weekCurr )
+                                if (tmpQD1.week == -1 || tmpQD1.week + tmpQD2.week > gameM.weekCurr )
                                 {
                                     isReady = true;
                                     break;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using syy.tpf.sdk;
 /// <summary>
 /// Key-figure panel for the running title; entering adds the Report game state and Destorythis
 /// removes it.

@@ -292,7 +292,7 @@ public class tacticModel : MonoBehaviour
             tacticSt tempTactic = t;
             bool isLimit = true;
             //限制游戏类型
-            if (t.Type == QuestionModel.GameType.通用 || t.Type == questionM.gameType)
+            if (t.Type == QuestionModel.GameType.common || t.Type == questionM.gameType)
             {
                 //限制周数
                 //先筛选WeekMax，是-1则只看WeekMin
@@ -309,7 +309,7 @@ public class tacticModel : MonoBehaviour
                 }
                 //限制游戏阶段
                 bool isOk = true;
-                if (t.StageLimit != QuestionModel.Stage.Null)
+                if (t.StageLimit != QuestionModel.Stage.all)
                 {
                     // Stage.Game accepts both the Develop and the Opera stage.
                     if (t.StageLimit == QuestionModel.Stage.Game)

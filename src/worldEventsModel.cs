@@ -231,8 +231,8 @@ public class WorldEventsModel : MonoBehaviour {
     public List<WorldEventsModel.WorldEventsSt> LookUpWorldEvents(PersonModel.PersonSt Person)
     {
         // Returns every bank event that passes all checks; once one check fails, the later ones
-        // are skipped. A Person.index of 0 matches any PersonIndex, a Stage of inital matches any
-        // stage, and a scene of Origin matches any scene.
+        // are skipped. A Person.index of 0 matches any PersonIndex, a Stage of all matches any
+        // stage, and a scene of all matches any scene.
         List<WorldEventsModel.WorldEventsSt> EventList = new List<WorldEventsModel.WorldEventsSt>();
 
         foreach (WorldEventsModel.WorldEventsSt tmpEvent in WorldEventsBank)
@@ -243,8 +243,8 @@ public class WorldEventsModel : MonoBehaviour {
             if (Person.index != 0 && Person.index != tmpEvent.PersonIndex) isFit = false;
             else if (!isDataInRange(GameManage.instance.GetWorldTime(), tmpEvent.WorldTimeMin, tmpEvent.WorldTimeMax)) isFit = false;
             else if (!isDataInRange(GameManage.instance.GetProjectWeek(), tmpEvent.ProjectWeekMin, tmpEvent.ProjectWeekMax)) isFit = false;
-            else if (tmpEvent.LimitgameStage != QuestionModel.Stage.inital  && QuestionModel.gameStage != tmpEvent.LimitgameStage) isFit = false;
-            else if (tmpEvent.LimitScence != GameManage.GameState.Origin && tmpEvent.LimitScence != GameManage.instance.GetCurrMainGameState()) isFit = false;
+            else if (tmpEvent.LimitgameStage != QuestionModel.Stage.all  && QuestionModel.gameStage != tmpEvent.LimitgameStage) isFit = false;
+            else if (tmpEvent.LimitScence != GameManage.GameState.all && tmpEvent.LimitScence != GameManage.instance.GetCurrMainGameState()) isFit = false;
             else if (!isDataInRange(QuestionModel.instance.CompanyAssets, tmpEvent.CompanyAssestMin, tmpEvent.CompanyAssestMax)) isFit = false;
             // check Person data
             else {
@@ -374,8 +374,8 @@ public class WorldEventsModel : MonoBehaviour {
             else if (Person.index != 0 && Person.index != tmpEvent.PersonIndex) isFit = false;
             else if (tmpEvent.WorldTimeMax != -2) isFit = false;
             else if (!isDataInRange(GameManage.instance.GetProjectWeek(), tmpEvent.ProjectWeekMin, tmpEvent.ProjectWeekMax)) isFit = false;
-            else if (tmpEvent.LimitgameStage != QuestionModel.Stage.inital && QuestionModel.gameStage != tmpEvent.LimitgameStage) isFit = false;
-            else if (tmpEvent.LimitScence != GameManage.GameState.Origin && GameManage.gameState != tmpEvent.LimitScence) isFit = false;
+            else if (tmpEvent.LimitgameStage != QuestionModel.Stage.all && QuestionModel.gameStage != tmpEvent.LimitgameStage) isFit = false;
+            else if (tmpEvent.LimitScence != GameManage.GameState.all && GameManage.gameState != tmpEvent.LimitScence) isFit = false;
             else if (!isDataInRange(QuestionModel.instance.CompanyAssets, tmpEvent.CompanyAssestMin, tmpEvent.CompanyAssestMax)) isFit = false;
             // check Person data
             else
