@@ -11,8 +11,18 @@ public static partial class GameStart
 {
     static void Main(string[] args)
     {
-        Build();
-        TextReader input = args.Length > 0 ? new StreamReader(args[0]) : System.Console.In;
+        int next = 0;
+        if (args.Length > 0 && args[0] == "--tool")
+        {
+            bool withGame = args.Length > 1 && args[1] == "game";
+            next = withGame ? 2 : 1;
+            BuildTool(withGame);
+        }
+        else
+        {
+            Build();
+        }
+        TextReader input = args.Length > next ? new StreamReader(args[next]) : System.Console.In;
         GameConsole.Run(input, System.Console.Out);
     }
 
@@ -56,11 +66,16 @@ public static partial class GameStart
 
         UIManager uiM = new GameObject("uiManager").AddComponent<UIManager>();
         BuildTitle(uiM, gen);
+        BuildCoreLoop(uiM, gen);
+        BuildStaff(uiM, gen);
+        BuildOffice(uiM, gen);
+        BuildServices(uiM, gen);
         gen.AddComponent<initGameSetting>();
 
         Engine.Frame();
         GameManage.instance.ChangeToOriginState();
         Engine.Frame();
+        RunLaunchChecks();
     }
 
     static void BuildTitle(UIManager uiM, GameObject gen)

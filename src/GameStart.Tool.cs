@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandIn;
+
+public static partial class GameStart
+{
+    /// <summary>The portrait tool scene.</summary>
+    static void BuildTool(bool withGame)
+    {
+    }
+}
