@@ -29,6 +29,19 @@ public class StaffTests
         return PersonModel.instance.GetPersonByIndex(index);
     }
 
+    static void Weeks(int n)
+    {
+        for (int i = 0; i < n; i++)
+        {
+            GameManage.instance.weekAdd(1);
+        }
+    }
+
+    static int[] Talks(PersonModel.PersonSt person)
+    {
+        return WorldEventsModel.instance.LookUpWorldEvents(person).Select(e => e.index).OrderBy(i => i).ToArray();
+    }
+
     [Fact]
     public void StaffCardRaisesPayRefusesLockedSkillAndUsesUnlockedOne()
     {
@@ -77,7 +90,7 @@ public class StaffTests
     public void TalkAnswerChangesFiguresAndRunsItsCallback()
     {
         ToOffice();
-        Answered(10001, 10002);
+        Answered(10001, 10002, 50006);
         Game.Run("click Canvas/Gen/ScenceButton/Button2", "wait 1", "click " + Seat, "wait 1", "click " + Record + "Button1/Image", "wait 1");
         Assert.Contains("Dialogue/Text  \"老板，最近觉得大家状态怎么样？\"", Game.Show());
 
@@ -117,6 +130,94 @@ public class StaffTests
         Assert.Contains("Dialogue/Text  \"你是开游戏公司的吗？我是个美术，想找份工作！\"", Game.Show());
         Game.Run("click " + Answer1, "wait 1");
         Assert.Contains(QuestionModel.instance.employList, e => e.PersonIndex == 8);
+        Assert.Empty(Game.Errors());
+    }
+
+    [Fact]
+    public void MoodIsQuestionWhileATalkWaitsElseTheRandomMoodItRecords()
+    {
+        ToOffice();
+        QuestionModel.instance.employList.Add(new QuestionModel.EmploySt { employIndex = 2, PersonIndex = 3 });
+        QuestionModel.instance.AddEventToGameTigger(10005, 2);
+        Answered(50003);
+        Game.Run("click Canvas/Gen/ScenceButton/Button2", "wait 1");
+        EmployeeUIControl room = GameObject.Find("Canvas/Gen/EmployeeUI").GetComponent<EmployeeUIControl>();
+        Assert.Equal(RoleUIControl.RoleState.Question, Person(18).roleState);
+        PersonModel.PersonSt chen = Person(3);
+        Assert.Contains(chen.EventHisList.Last().EventIndex, new[] { -1, -2, -3 });
+        Assert.True(room.CheckPersonState(chen.EventHisList, chen.roleState));
+        Assert.False(room.CheckPersonState(chen.EventHisList, RoleUIControl.RoleState.Question));
+
+        Weeks(10);
+        room.RefOneEmployState(chen);
+        Assert.Equal(RoleUIControl.RoleState.Question, Person(3).roleState);
+        Assert.Equal(10005, Person(3).EventHisList.Last().EventIndex);
+        Assert.Empty(Game.Errors());
+    }
+
+    [Fact]
+    public void SkillUnlocksAtFavourAndTriggerForGoodAndCoolsDownByWeeks()
+    {
+        ToOffice();
+        EmploySkillManager skills = EmploySkillManager.instance;
+        var hr = skills.GetPersonSkillByPersonIndex(18).skillList;
+        PersonModel.PersonSt su = Person(18);
+        Assert.True(skills.CheckSkillLock(su, hr[0]));
+        Assert.False(skills.CheckSkillLock(su, hr[1]));
+        su.Data[2] = 60;
+        Assert.False(skills.CheckSkillLock(su, hr[1]));
+        QuestionModel.instance.setTigger(37, GameManage.instance.weekCurr);
+        Assert.True(skills.CheckSkillLock(su, hr[1]));
+        su.Data[2] = 0;
+        Assert.True(skills.CheckSkillLock(su, hr[1]));
+
+        skills.DoSkill(18, hr[0]);
+        Assert.Equal(4, skills.CheckSkillCDWeek(18, hr[0]));
+        Weeks(1);
+        Assert.Equal(3, skills.CheckSkillCDWeek(18, hr[0]));
+        Assert.Equal(0, skills.CheckSkillCDWeek(18, hr[1]));
+        Weeks(3);
+        Assert.Equal(0, skills.CheckSkillCDWeek(18, hr[0]));
+        Assert.Empty(Game.Errors());
+    }
+
+    [Fact]
+    public void TalksFollowPersonFavourAndAnsweredTriggers()
+    {
+        ToOffice();
+        Answered(50006);
+        PersonModel.PersonSt su = Person(18);
+        Assert.Equal(new[] { 10001, 10002, 10003 }, Talks(su));
+        su.Data[2] = 60;
+        Assert.Equal(new[] { 10001, 10002, 10003, 10113 }, Talks(su));
+        Answered(10001);
+        QuestionModel.instance.AddEventToGameTigger(10003, 2);
+        Assert.Equal(new[] { 10002, 10113 }, Talks(su));
+        Weeks(8);
+        Assert.Equal(new[] { 10002, 10003, 10113 }, Talks(su));
+        Assert.Equal(new[] { 10006, 10007, 10008 }, Talks(PersonModel.instance.GetRandPerson()));
+
+        Answered(10002, 10003, 10113);
+        Assert.Equal(-1, WorldEventsModel.instance.GetWorldEvent(su).index);
+        Assert.Empty(Game.Errors());
+    }
+
+    [Fact]
+    public void ParkPicksTheWalkersWhoseLimitsPassAndSendsPassersByOffOnRemovePaths()
+    {
+        ToOffice();
+        Game.Run("click Canvas/Gen/ScenceButton/Button1", "wait 1");
+        ParkControl park = GameObject.Find("Canvas/Gen/ParkUI").GetComponent<ParkControl>();
+        Assert.Equal(new[] { 22, 30, 31, 32 }, park.RoleMoveList.Select(m => m.role.index).Where(i => i > 0).OrderBy(i => i));
+        Assert.All(park.RoleMoveList.Where(m => m.role.index == -1), m => Assert.Equal(PersonModel.moveResult.Remove, m.movePath.Result));
+
+        Answered(10011);
+        park.GetParkInfoList();
+        Assert.Equal(new[] { 30, 31, 22 }, park.ParkInfoLookUpList.Select(m => m.role.index));
+        park.RoleMoveList.Clear();
+        park.extractParkInfo();
+        Assert.Empty(park.ParkInfoLookUpList);
+        Assert.Equal(new[] { 22, 30, 31 }, park.RoleMoveList.Select(m => m.role.index).OrderBy(i => i));
         Assert.Empty(Game.Errors());
     }
 }
