@@ -79,12 +79,10 @@ public static partial class GameStart
         return role;
     }
 
-    /// <summary>A talk bubble: its text, its panel and the speaker's portrait.</summary>
+    /// <summary>A talk bubble with the speaker's portrait.</summary>
     static GameObject Bubble(string name)
     {
         GameObject bubble = Engine.Prefab(name);
-        bubble.transform.Find("Text").GetComponent<Text>();
-        bubble.transform.Find("Panel");
         RoleAt(bubble, "Role/role");
         return bubble;
     }
