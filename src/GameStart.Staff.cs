@@ -21,7 +21,8 @@ public static partial class GameStart
         employee.SteatPre.GetComponent<Button>();
         RoleAt(employee.SteatPre, "Role/role");
         Btn(employee, "Mask/EmployeeUIPanel/AddSteat", "OnAddSteat");
-        for (int i = 16; i < BossModel.ItemPlaceCount; i++)
+        int firstSlot = GameObject.Find("questionModel").GetComponent<BossModel>().ItemPlaceInBossRoomCount;
+        for (int i = firstSlot; i < BossModel.ItemPlaceCount; i++)
         {
             string slot = "Mask/EmployeeUIPanel/Bookshelf/Item/item" + i;
             Btn(employee, slot, "ShowItemImageSettingUI", employee.transform.Find(slot).gameObject);
