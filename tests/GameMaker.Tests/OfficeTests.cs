@@ -91,11 +91,12 @@ public class OfficeTests
         string item = Get<Image>(Box + "Box/Image/Item").sprite.name;
         Assert.True(BossModel.instance.isCol(item));
         Assert.Contains("GoldCoin/num  \"0\"", Game.Show());
-        Assert.Contains(item, SaveDataModel.Read().CollectList.Find(c => c.isCollect && c.Path == item).Path);
+        Assert.Contains(SaveDataModel.Read().CollectList, c => c.Path == item && c.isCollect);
 
         Game.Run("wait 3");
         Assert.Contains("not interactable", Game.Run("click " + Box + "BuyButton/Image"));
         Assert.Equal(Color.red, Get<Text>(Box + "BuyButton/Text (1)").color);
+        Assert.Equal(collected + 1, BossModel.instance.CollectList.FindAll(c => c.isCollect).Count);
         Game.Run("click " + Box + "CloseButton", "wait 1");
         Assert.Null(GameObject.Find("Canvas/Gen/BoxPanel"));
         Assert.Empty(Game.Errors());
