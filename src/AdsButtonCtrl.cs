@@ -27,8 +27,6 @@ public class AdsButtonCtrl : MonoBehaviour
         {
             case AdsManager.VideoSceneName.BossDeskIncome:
                 {
-                    // The callback fires for both the reward code and the matching "...Close"
-                    // code, so this message box can appear once per callback received.
                     AdsManager.instance.showRewardVideo(AdsManager.instance.getVideoCodeId(_VideoName), (code) =>
                     {
                         UIManager.instance.ShowMessageBox("获得奖励：资金增加！", "确定", null,

@@ -194,46 +194,40 @@ public class AdsManager : MonoBehaviour
                     //回调过来时，验证是否达到发放广告奖励的条件，如果达到，则执行发放奖励的代码
                     setAdsShowTime(VideoSceneName.EmployDailog);
                     break;
-                // Close event: m_callback also receives this code, then the slot is reloaded so it
-                // can be shown again.
+                // Close event: the slot is reloaded so it can be shown again (the caller got the
+                // reward code only).
                 case "BossDeskIncomeClose":
                     //广告关闭弹窗回调
-                    m_callback(code);
                     loadRewardVideo(getVideoCodeId(VideoSceneName.BossDeskIncome), (l_code) =>
                     {
                         Debug.Log("Close To ReLoad BossDeskIncome");
                     });
                     break;
                 case "ParkDailogClose":
-                    m_callback(code);
                     loadRewardVideo(getVideoCodeId(VideoSceneName.ParkDailog), (l_code) =>
                     {
                         Debug.Log("Close To ReLoad ParkDailog");
                     });
                     break;
                 case "CompanyNameClose":
-                    m_callback(code);
                     loadRewardVideo(getVideoCodeId(VideoSceneName.CompanyName), (l_code) =>
                     {
                         Debug.Log("Close To ReLoad CompanyName");
                     });
                     break;
                 case "GrowGoldClose":
-                    m_callback(code);
                     loadRewardVideo(getVideoCodeId(VideoSceneName.GrowGold), (l_code) =>
                     {
                         Debug.Log("Close To ReLoad GrowGold");
                     });
                     break;
                 case "BoxGoldClose":
-                    m_callback(code);
                     loadRewardVideo(getVideoCodeId(VideoSceneName.BoxGold), (l_code) =>
                     {
                         Debug.Log("Close To ReLoad BoxGold");
                     });
                     break;
                 case "EmployDailogClose":
-                    m_callback(code);
                     loadRewardVideo(getVideoCodeId(VideoSceneName.EmployDailog), (l_code) =>
                     {
                         Debug.Log("Close To ReLoad EmployDailog");

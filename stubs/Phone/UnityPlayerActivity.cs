@@ -1,7 +1,9 @@
 // Stand-in for the phone side of the game (the Android activity behind AndroidJavaClass): the
 // rewarded-video ad network, the analytics events and the package manager. There is no phone, ad
-// network or analytics service here: a video loads and plays at once and reports its reward, events
-// are kept in a list and logged, and no other package is installed.
+// network or analytics service here: a video loads at once and plays at once; its reports (the
+// reward, then the close) come on the next frame, after the game's call has returned, as the
+// phone's own thread would send them. Events are kept in a list and logged, and no other package
+// is installed.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -20,6 +22,8 @@ namespace PhoneStandIn
 
         /// <summary>Videos loaded and not yet shown: slot id to the name the reward is reported under.</summary>
         readonly Dictionary<string, string> loaded = new Dictionary<string, string>();
+
+        PhoneReports reports;
 
         /// <summary>Registers the Java class names that the game looks up.</summary>
         public static void Install()
@@ -51,8 +55,12 @@ namespace PhoneStandIn
                 return;
             }
             loaded.Remove(codeId);
-            callback.Invoke("callback", new object[] { rewardName });
-            callback.Invoke("callback", new object[] { rewardName + "Close" });
+            if (reports == null)
+            {
+                reports = new GameObject("PhoneStandIn").AddComponent<PhoneReports>();
+            }
+            reports.Queue(callback, rewardName);
+            reports.Queue(callback, rewardName + "Close");
         }
 
         public void SetYMEvent(string eventId, string label)
@@ -70,6 +78,34 @@ namespace PhoneStandIn
         public PackageManager getPackageManager()
         {
             return new PackageManager();
+        }
+    }
+
+    /// <summary>Sends the queued reports to the game in the next frame, each on its own.</summary>
+    public class PhoneReports : MonoBehaviour
+    {
+        readonly List<KeyValuePair<AndroidJavaProxy, string>> queue = new List<KeyValuePair<AndroidJavaProxy, string>>();
+
+        internal void Queue(AndroidJavaProxy callback, string code)
+        {
+            queue.Add(new KeyValuePair<AndroidJavaProxy, string>(callback, code));
+        }
+
+        void Update()
+        {
+            var due = queue.ToArray();
+            queue.Clear();
+            foreach (var report in due)
+            {
+                try
+                {
+                    report.Key.Invoke("callback", new object[] { report.Value });
+                }
+                catch (Exception e)
+                {
+                    Debug.LogError(e.GetType().Name + ": " + e.Message);
+                }
+            }
         }
     }
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using LicenceStandIn;
 using UnityStandIn;
 using Xunit;
 
@@ -14,19 +15,35 @@ public static class Game
 {
     public static readonly string DataDir = Path.Combine(Path.GetTempPath(), "GameMakerTests-" + Environment.ProcessId);
 
+    /// <summary>The licence server stand-in that the game's web requests reach through the proxy settings.</summary>
+    public static readonly LicenceServer Licence = LicenceServer.Start(0);
+
     static Game()
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+        foreach (string name in new[] { "http_proxy", "https_proxy" })
+        {
+            Environment.SetEnvironmentVariable(name, "http://127.0.0.1:" + Licence.Port);
+        }
+        foreach (string name in new[] { "no_proxy", "NO_PROXY", "all_proxy", "ALL_PROXY" })
+        {
+            Environment.SetEnvironmentVariable(name, null);
+        }
     }
 
-    /// <summary>A new start with no save (fresh) or with the save that is there.</summary>
-    public static void Start(bool fresh = true)
+    /// <summary>A new start with no save (fresh) or with the save that is there; the player
+    /// closes the activation-key panel that the launch checks open, unless keepKeyPanel.</summary>
+    public static void Start(bool fresh = true, bool keepKeyPanel = false)
     {
         if (fresh && Directory.Exists(DataDir))
         {
             Directory.Delete(DataDir, true);
         }
         GameStart.Build();
+        if (!keepKeyPanel && UnityEngine.GameObject.Find("Canvas/Gen/HYKeyPanel") != null)
+        {
+            Run("click Canvas/Gen/HYKeyPanel/back/CloseButton", "wait 1");
+        }
     }
 
     /// <summary>Runs console commands; returns what they printed.</summary>
