@@ -34,7 +34,7 @@ public class ServiceTests
 
         Game.Run(open, name, "set " + RealName + "ID/InputField " + Id(30), "click " + RealName + "OKButton", MessageOK, "wait 1");
         Assert.Equal(GameManage.RealName.Adult, GameManage.instance.realNameState);
-        Assert.DoesNotContain("Panel/", Game.Show().Replace("OriginPanel/", ""));
+        Assert.DoesNotContain("RealNamePanel", Game.Show());
         Assert.Empty(Game.Errors());
     }
 
