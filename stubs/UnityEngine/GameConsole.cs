@@ -2,6 +2,7 @@
 // Commands: show, click PATH, set PATH VALUE, wait SECONDS, quit.
 // Paths are GameObject.Find paths ("Canvas/Gen/OriginPanel/New"). Where siblings share a name,
 // `show` writes the second and later active ones as NAME#2, NAME#3, ... and click/set accept that.
+// An object scaled to zero (the game's way to hide a button) is neither shown nor touchable.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -72,7 +73,7 @@ namespace UnityStandIn
             var seen = new Dictionary<string, int>();
             foreach (var child in g.children.ToArray())
             {
-                if (!child.activeSelf || child.destroyed) continue;
+                if (!child.activeSelf || child.destroyed || Flat(child)) continue;
                 seen.TryGetValue(child.name, out int n);
                 seen[child.name] = ++n;
                 ShowTree(child, path + "/" + child.name + (n > 1 ? "#" + n : ""), output);
@@ -111,9 +112,16 @@ namespace UnityStandIn
             return null;
         }
 
+        static bool Flat(GameObject g)
+        {
+            return g.transform.localScale.x == 0 || g.transform.localScale.y == 0;
+        }
+
         static bool Usable(GameObject g, Selectable s, string path, StringBuilder output)
         {
             if (!g.activeInHierarchy) { output.AppendLine("error: " + path + " is inactive"); return false; }
+            for (var p = g; p != null; p = p.parent)
+                if (Flat(p)) { output.AppendLine("error: " + path + " is hidden"); return false; }
             if (!s.interactable) { output.AppendLine("error: " + path + " is not interactable"); return false; }
             return true;
         }

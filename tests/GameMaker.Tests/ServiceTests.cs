@@ -200,6 +200,8 @@ public class ServiceTests
         AdsManager ads = AdsManager.instance;
         string slot = ads.getVideoCodeId(AdsManager.VideoSceneName.BossDeskIncome);
         ads.loadRewardVideo(slot, code => { });
+        // The desk's first cooldown runs on the real clock: show the button as the office does once it has run.
+        GameObject.Find("Canvas/Gen/BossUI").GetComponent<BossUIControl>().ShowAdsButton();
         float assets = QuestionModel.instance.CompanyAssets;
 
         Game.Run("click Canvas/Gen/BossUI/desk/Ads", "wait 1", "click Canvas/Gen/AdsUIPanel/back/AdsButton");
