@@ -116,12 +116,12 @@ public class QuestionUIControl : MonoBehaviour {
 	// 销毁
 	public void destroyCurrentQuestion()
 	{
-        // 保存事件状态
-        SaveDataModel.SaveData();
-
         // Removal must come before playNextQuestion, whose pending count decides between showing
         // another question and going back to the boss screen.
         QuestionModel.instance.RemoveQuestionInPend(questionCurrent.index);
+
+        // 保存事件状态
+        SaveDataModel.SaveData();
 
         playNextQuestion();
 		// Destroy only takes effect at the end of the frame, so the next question is created while
