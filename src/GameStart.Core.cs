@@ -74,7 +74,7 @@ public static partial class GameStart
         foreach (QuestionModel.GameType type in new[] { QuestionModel.GameType.MOBA, QuestionModel.GameType.RPG,
             QuestionModel.GameType.SIM, QuestionModel.GameType.Rest, QuestionModel.GameType.Inde })
         {
-            Child(types, type.ToString()).AddComponent<Toggle>();
+            types.transform.Find(type.ToString()).gameObject.AddComponent<Toggle>();
         }
         types.transform.Find("MOBA").GetComponent<Toggle>().isOn = true;
         Editor.OnSet(setting.transform.Find("Gen/GameScale/Slider").GetComponent<Slider>(), setting, "OnSliderChange");
