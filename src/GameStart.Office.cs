@@ -60,10 +60,6 @@ public static partial class GameStart
         Clip(record, "UIOutAnim", "DestroyThis");
         uiM.RecordUIPre = record.gameObject;
 
-        RecordGetUIControl recordGet = Pre<RecordGetUIControl>("RecordGetPanel");
-        Clip(recordGet, "RecordGetOutAnim", "DestroyThis");
-        uiM.RecordGetUIPre = recordGet.gameObject;
-
         CompanyRankUIControl rank = Pre<CompanyRankUIControl>("CompanyRankPanel");
         Btn(rank, "back/CloseButton", "OutAnim");
         Clip(rank, "UIOutAnim", "DestroyThis");
