@@ -6,16 +6,6 @@ public class CoreLoopTests
 {
     const string Gen = "Canvas/Gen/";
 
-    /// <summary>A new company named through the company-name screen, in its office.</summary>
-    public static void Office(string name = "星辰")
-    {
-        Game.Start();
-        Game.Run("click " + Gen + "OriginPanel/Gen/NewButton", "click " + Gen + "beginUI/back/OKButton",
-            "set " + Gen + "CompanyNameSettingPanel/back/CompanyName/InputField \"" + name + "\"",
-            "click " + Gen + "CompanyNameSettingPanel/back/OKButton", "wait 1",
-            "click " + Gen + "BossRoomHelpPanel/back/CloseButton", "wait 1");
-    }
-
     /// <summary>Opens the first question bubble and takes its answer on that side.</summary>
     public static void Answer(string side)
     {
@@ -27,7 +17,7 @@ public class CoreLoopTests
     /// <summary>From the office: the first question starts a project, set up as typed.</summary>
     public static void StartProject(string name = "星际", string type = "RPG", int scale = 0)
     {
-        Office();
+        Game.Office();
         Answer("Left");
         Game.Run("set " + Gen + "ProjectSettingPanel/Gen/GameName/InputField " + name,
             "set " + Gen + "ProjectSettingPanel/Gen/GameType/Panel/" + type + " 1",
@@ -58,7 +48,7 @@ public class CoreLoopTests
     [Fact]
     public void AnswerAppliesResultsRecordsTriggerAndShowsNextQuestion()
     {
-        Office();
+        Game.Office();
         Game.Run("click " + Gen + "questions/questions", "wait 1");
         string card = Game.Show();
         Assert.Contains(Gen + "helpPanel/back/CloseButton  [button]", card);
@@ -116,7 +106,7 @@ public class CoreLoopTests
     [Fact]
     public void ProjectTakesChosenNameTypeAndScaleThenLaunches()
     {
-        Office();
+        Game.Office();
         Answer("Left");
         Assert.Contains(Gen + "RecordGetPanel/mask/Gen/Text  \"创业起步\"", Game.Show());
         Game.Run("set " + Gen + "ProjectSettingPanel/Gen/GameName/InputField 笨蛋大冒险",
@@ -207,7 +197,7 @@ public class CoreLoopTests
     [Fact]
     public void CareerEndShowsReviewThenTitleListsCompany()
     {
-        Office();
+        Game.Office();
         GameManage.instance.WorldTime = GameManage.instance.WorldTimeDura - 1;
 
         Answer("Right");
@@ -226,7 +216,7 @@ public class CoreLoopTests
     [Fact]
     public void ContinueRestoresSavedCompany()
     {
-        Office();
+        Game.Office();
         Answer("Right");
         var pending = QuestionModel.instance.PendingQuestionsList.Select(q => q.index).ToArray();
 

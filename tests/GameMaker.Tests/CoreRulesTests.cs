@@ -16,7 +16,7 @@ public class CoreRulesTests
     [Fact]
     public void ChangeAllDataFollowsStageAndPlatformSplit()
     {
-        CoreLoopTests.Office();
+        Game.Office();
         QuestionModel q = QuestionModel.instance;
         float[] data = QuestionModel.currentData;
 
@@ -47,7 +47,7 @@ public class CoreRulesTests
     [Fact]
     public void WeekAddTurnsMonthYearAndAsksOneQuestionPerWholeWeek()
     {
-        CoreLoopTests.Office();
+        Game.Office();
         GameManage gm = GameManage.instance;
         gm.weekForMonth = 4;
         gm.monthCurr = 12;
@@ -68,7 +68,7 @@ public class CoreRulesTests
     [Fact]
     public void ReportEveryTwelveWeeksAndProjectEndSteps()
     {
-        CoreLoopTests.Office();
+        Game.Office();
         GameManage gm = GameManage.instance;
         QuestionModel q = QuestionModel.instance;
         QuestionModel.gameStage = QuestionModel.Stage.Opera;
@@ -98,7 +98,7 @@ public class CoreRulesTests
     [Fact]
     public void QuestionSelectionFollowsLimitsStageAndTriggers()
     {
-        CoreLoopTests.Office();
+        Game.Office();
         QuestionModel q = QuestionModel.instance;
         QuestionModel.QuestionSt launch = q.GetQuestionByIndex(18), cat = q.GetQuestionByIndex(2), start = q.GetQuestionByIndex(1);
 
@@ -125,7 +125,7 @@ public class CoreRulesTests
     [Fact]
     public void CountCompanyRankGivesZeroBasedPositionByAssets()
     {
-        CoreLoopTests.Office();
+        Game.Office();
         GameManage gm = GameManage.instance;
         Assert.Equal(0, gm.CountCompanyRank("星辰", 1e12f));
         int companies = gm.CompanyAssestsList.Count;
@@ -138,7 +138,7 @@ public class CoreRulesTests
     [Fact]
     public void SaveRoundTripsThroughJsonUtility()
     {
-        CoreLoopTests.Office();
+        Game.Office();
         QuestionModel q = QuestionModel.instance;
         q.setTigger(5, 3);
         QuestionModel.currentData[3] = 77;
@@ -169,7 +169,7 @@ public class CoreRulesTests
             ("\"employList\":\\[[^\\]]*\\]", "\"employList\":[]", "ContinueButton", "你的存储数据不完整，需要重新开始新游戏"),
             ("^$", "", "NewButton", "重新开始游戏将会清空当前数据") })
         {
-            CoreLoopTests.Office();
+            Game.Office();
             File.WriteAllText(save, Regex.Replace(File.ReadAllText(save), pattern, value));
             Game.Start(fresh: false);
             Game.Run("click Canvas/Gen/OriginPanel/Gen/" + button, "wait 1");

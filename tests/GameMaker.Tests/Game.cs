@@ -46,6 +46,16 @@ public static class Game
         }
     }
 
+    /// <summary>A new company named through the company-name screen, in its office.</summary>
+    public static void Office(string name = "星辰")
+    {
+        Start();
+        Run("click Canvas/Gen/OriginPanel/Gen/NewButton", "click Canvas/Gen/beginUI/back/OKButton",
+            "set Canvas/Gen/CompanyNameSettingPanel/back/CompanyName/InputField \"" + name + "\"",
+            "click Canvas/Gen/CompanyNameSettingPanel/back/OKButton", "wait 1",
+            "click Canvas/Gen/BossRoomHelpPanel/back/CloseButton", "wait 1");
+    }
+
     /// <summary>Runs console commands; returns what they printed.</summary>
     public static string Run(params string[] commands)
     {

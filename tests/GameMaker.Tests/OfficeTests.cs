@@ -11,13 +11,6 @@ public class OfficeTests
     const string Box = "Canvas/Gen/BoxPanel/back/";
     const string Rank = "Canvas/Gen/CompanyRankPanel/back/RankPanel/mask/RankPanel/CompayPanel";
 
-    static void Office()
-    {
-        Game.Start();
-        Game.Run("click Canvas/Gen/OriginPanel/Gen/NewButton", "click Canvas/Gen/beginUI/back/OKButton",
-            "click Canvas/Gen/CompanyNameSettingPanel/back/OKButton", "wait 1",
-            "click Canvas/Gen/BossRoomHelpPanel/back/CloseButton", "wait 1");
-    }
 
     static T Get<T>(string path) where T : Component
     {
@@ -27,7 +20,7 @@ public class OfficeTests
     [Fact]
     public void BossLookIsEditedAndFoundAgainAfterRestart()
     {
-        Office();
+        Game.Office();
         Game.Run("click Canvas/Gen/BossUI/boss/role", "wait 1", "click " + Edit + "Inc/Hat", "click " + Edit + "Dec/Clothes",
             "click " + Edit + "OKButton", "wait 1");
         Assert.Null(GameObject.Find("Canvas/Gen/BossImageEditUI"));
@@ -44,7 +37,7 @@ public class OfficeTests
     [Fact]
     public void EditorStepsThroughCollectedPartsOnly()
     {
-        Office();
+        Game.Office();
         Game.Run("click Canvas/Gen/BossUI/boss/role", "wait 1", "click " + Edit + "Inc/Hat", "click " + Edit + "Inc/Hat");
         Assert.Contains("role/Hat  {RoleImage/Hat (13)}", Game.Show());
         Game.Run("click " + Edit + "Inc/Hat");
@@ -63,7 +56,7 @@ public class OfficeTests
     [Fact]
     public void ItemIsPlacedInASlotAndRemoved()
     {
-        Office();
+        Game.Office();
         Game.Run("click Canvas/Gen/BossUI/bookshelf/item0", "wait 1");
         Assert.Contains("not interactable", Game.Run("click Canvas/Gen/ItemImageSettingPanel/back/mask/Panel/Item2"));
         Game.Run("click Canvas/Gen/ItemImageSettingPanel/back/mask/Panel/Item17", "wait 1");
@@ -81,7 +74,7 @@ public class OfficeTests
     [Fact]
     public void BoxSellsADrawForCoinsAndRefusesTooFew()
     {
-        Office();
+        Game.Office();
         BossModel.instance.GoldCoin = 30;
         int collected = BossModel.instance.CollectList.FindAll(c => c.isCollect).Count;
         Game.Run("click Canvas/Gen/topPanel/BoxButton", "wait 1", "click " + Box + "BuyButton/Image");
@@ -105,7 +98,7 @@ public class OfficeTests
     [Fact]
     public void BoxDrawsUncollectedOfTheTypeByWeightThenAny()
     {
-        Office();
+        Game.Office();
         Game.Run("click Canvas/Gen/topPanel/BoxButton", "wait 1");
         BoxUIcontrol box = Get<BoxUIcontrol>("Canvas/Gen/BoxPanel");
         var list = BossModel.instance.CollectList;
@@ -130,7 +123,7 @@ public class OfficeTests
     [Fact]
     public void TitleIsAwardedOnceWithItsCoinsAndShownInRecords()
     {
-        Office();
+        Game.Office();
         BossModel.instance.AddSpecial(2);
         BossModel.instance.AddSpecial(2);
         Assert.Equal(30, BossModel.instance.GoldCoin);
@@ -153,7 +146,7 @@ public class OfficeTests
     [Fact]
     public void TvOpensRankingWithLeadersAndThePlayersPlace()
     {
-        Office();
+        Game.Office("");
         Game.Run("click Canvas/Gen/BossUI/tv", "wait 1");
         var list = GameManage.instance.CompanyAssestsList;
         int place = list.FindIndex(c => c.CompanyName == "某游戏公司") + 1;
@@ -180,7 +173,7 @@ public class OfficeTests
     public void TvTickerShowsRivalNewsAndPlaysItsSound()
     {
         Engine.Seed = 6;
-        Office();
+        Game.Office();
         for (int week = 0; week < 100 && GameManage.instance.NewsTextList.Count == 0; week++)
         {
             GameManage.instance.RandChangeCompanyAss();
@@ -199,7 +192,7 @@ public class OfficeTests
     [Fact]
     public void SettingsSwitchSoundAndQuitToTitleSaved()
     {
-        Office();
+        Game.Office();
         AudioSource bgm = GameObject.Find("Canvas").GetComponent<AudioSource>();
         Game.Run("click Canvas/Gen/topPanel/SettingButton", "wait 1");
         Assert.Contains("SettingPanel/Gen/Version  \"版本：  V" + Application.version + "\"", Game.Show());
@@ -224,7 +217,7 @@ public class OfficeTests
     [Fact]
     public void InfoPanelsAndTopHelpOpenAndClose()
     {
-        Office();
+        Game.Office();
         GameManage.GameState state = GameManage.gameState;
         Game.Run("click Canvas/Gen/topPanel/moralePanel", "click Canvas/Gen/topPanel/dauPanel", "click Canvas/Gen/topPanel/SchedulePanel", "wait 1");
         string screen = Game.Show();

@@ -8,12 +8,6 @@ public class StaffTests
     const string Seat = "Canvas/Gen/EmployeeUI/Mask/EmployeeUIPanel/EmployeePanel/Steat";
     const string Answer1 = "Canvas/Gen/PersonDialog/back/Answer/Answer1";
 
-    static void ToOffice()
-    {
-        Game.Start();
-        Game.Run("click Canvas/Gen/OriginPanel/Gen/NewButton", "click Canvas/Gen/beginUI/back/OKButton",
-            "click Canvas/Gen/CompanyNameSettingPanel/back/OKButton", "wait 1");
-    }
 
     /// <summary>Answers already given to these talk events keep them out of the next talks.</summary>
     static void Answered(params int[] events)
@@ -45,7 +39,7 @@ public class StaffTests
     [Fact]
     public void StaffCardRaisesPayRefusesLockedSkillAndUsesUnlockedOne()
     {
-        ToOffice();
+        Game.Office();
         Game.Run("click Canvas/Gen/ScenceButton/Button2", "wait 1", "click " + Seat, "wait 1");
         Assert.Contains(Record + "Name  \"苏新月\"", Game.Show());
 
@@ -71,7 +65,7 @@ public class StaffTests
     [Fact]
     public void FiringAsksFirstThenRemovesTheSeat()
     {
-        ToOffice();
+        Game.Office();
         QuestionModel.instance.employList.Add(new QuestionModel.EmploySt { employIndex = 2, PersonIndex = 3 });
         Game.Run("click Canvas/Gen/ScenceButton/Button2", "wait 1", "click " + Seat + "#2", "wait 1",
             "click " + Record + "Button3/Image");
@@ -89,7 +83,7 @@ public class StaffTests
     [Fact]
     public void TalkAnswerChangesFiguresAndRunsItsCallback()
     {
-        ToOffice();
+        Game.Office();
         Answered(10001, 10002, 50006);
         Game.Run("click Canvas/Gen/ScenceButton/Button2", "wait 1", "click " + Seat, "wait 1", "click " + Record + "Button1/Image", "wait 1");
         Assert.Contains("Dialogue/Text  \"老板，最近觉得大家状态怎么样？\"", Game.Show());
@@ -110,7 +104,7 @@ public class StaffTests
     [Fact]
     public void ParkHasWalkersAndPassingCarsAndATapOpensATalk()
     {
-        ToOffice();
+        Game.Office();
         Answered(10007, 10008, 50001);
         Game.Run("click Canvas/Gen/ScenceButton/Button1", "wait 1");
         ParkControl park = GameObject.Find("Canvas/Gen/ParkUI").GetComponent<ParkControl>();
@@ -136,7 +130,7 @@ public class StaffTests
     [Fact]
     public void MoodIsQuestionWhileATalkWaitsElseTheRandomMoodItRecords()
     {
-        ToOffice();
+        Game.Office();
         QuestionModel.instance.employList.Add(new QuestionModel.EmploySt { employIndex = 2, PersonIndex = 3 });
         QuestionModel.instance.AddEventToGameTigger(10005, 2);
         Answered(50003);
@@ -158,7 +152,7 @@ public class StaffTests
     [Fact]
     public void SkillUnlocksAtFavourAndTriggerForGoodAndCoolsDownByWeeks()
     {
-        ToOffice();
+        Game.Office();
         EmploySkillManager skills = EmploySkillManager.instance;
         var hr = skills.GetPersonSkillByPersonIndex(18).skillList;
         PersonModel.PersonSt su = Person(18);
@@ -184,7 +178,7 @@ public class StaffTests
     [Fact]
     public void TalksFollowPersonFavourAndAnsweredTriggers()
     {
-        ToOffice();
+        Game.Office();
         Answered(50006);
         PersonModel.PersonSt su = Person(18);
         Assert.Equal(new[] { 10001, 10002, 10003 }, Talks(su));
@@ -205,7 +199,7 @@ public class StaffTests
     [Fact]
     public void ParkPicksTheWalkersWhoseLimitsPassAndSendsPassersByOffOnRemovePaths()
     {
-        ToOffice();
+        Game.Office();
         Game.Run("click Canvas/Gen/ScenceButton/Button1", "wait 1");
         ParkControl park = GameObject.Find("Canvas/Gen/ParkUI").GetComponent<ParkControl>();
         Assert.Equal(new[] { 22, 30, 31, 32 }, park.RoleMoveList.Select(m => m.role.index).Where(i => i > 0).OrderBy(i => i));
