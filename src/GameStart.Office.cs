@@ -89,8 +89,6 @@ public static partial class GameStart
 
         Transform top = gen.transform.Find("topPanel");
         TopHelpControl help = top.Find("TopHelp").gameObject.AddComponent<TopHelpControl>();
-        ClipAt(help.gameObject, "TopHelpEnterAnim", 0.5f);
-        ClipAt(help.gameObject, "TopHelpOutAnim", 0.5f);
         TopBtn(top, "HelpButton", uiM, "ShowTopHelp", help.gameObject);
         TopBtn(top, "SettingButton", uiM, "ShowSettingUI");
         TopBtn(top, "RecordButton", uiM, "ShowRecordUI");

@@ -126,14 +126,10 @@ public static partial class GameStart
         return button;
     }
 
-    /// <summary>A clip on the component's object (or on its child at path) whose end calls the events' functions.</summary>
+    /// <summary>A clip on the component's object whose end calls the events' functions.</summary>
     public static void Clip(Component owner, string clipName, params string[] endEvents)
     {
-        ClipAt(owner.gameObject, clipName, 0.5f, endEvents);
-    }
-
-    public static void ClipAt(GameObject go, string clipName, float length, params string[] endEvents)
-    {
+        float length = 0.5f;
         AnimationClip clip = new AnimationClip();
         clip.length = length;
         foreach (string function in endEvents)
@@ -143,6 +139,6 @@ public static partial class GameStart
             evt.functionName = function;
             clip.AddEvent(evt);
         }
-        go.GetComponent<Animation>().AddClip(clip, clipName);
+        owner.GetComponent<Animation>().AddClip(clip, clipName);
     }
 }
