@@ -39,22 +39,10 @@ public static partial class GameStart
         Clip(ads, "UIOutAnim", "DestroyThis");
         uiM.BossAdsUIPre = ads.gameObject;
 
-        if (uiM.bossUIPre != null)
-        {
-            Btn(uiM.bossUIPre.GetComponent<BossUIControl>(), "desk/Ads", "OnAdsButton");
-        }
-        if (uiM.CompanyNameUIPre != null)
-        {
-            AdsButtonAt(uiM.CompanyNameUIPre, "back/txt2/Reward", AdsManager.VideoSceneName.CompanyName);
-        }
-        if (uiM.GrowUIPre != null)
-        {
-            AdsButtonAt(uiM.GrowUIPre, "Gen/GoldCoin/Reward", AdsManager.VideoSceneName.GrowGold);
-        }
-        if (uiM.BoxUIPre != null)
-        {
-            AdsButtonAt(uiM.BoxUIPre, "back/Reward", AdsManager.VideoSceneName.BoxGold);
-        }
+        Btn(uiM.bossUIPre.GetComponent<BossUIControl>(), "desk/Ads", "OnAdsButton");
+        AdsButtonAt(uiM.CompanyNameUIPre, "back/txt2/Reward", AdsManager.VideoSceneName.CompanyName);
+        AdsButtonAt(uiM.GrowUIPre, "Gen/GoldCoin/Reward", AdsManager.VideoSceneName.GrowGold);
+        AdsButtonAt(uiM.BoxUIPre, "back/Reward", AdsManager.VideoSceneName.BoxGold);
     }
 
     /// <summary>An ad button at path in a prefab: AdsButtonCtrl.onButton with the slot's name.</summary>
