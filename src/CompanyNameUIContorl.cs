@@ -47,6 +47,9 @@ public class CompanyNameUIContorl : MonoBehaviour
         // The name is read from the displayed Text child, not from InputField.text.
         string m_name = GameObject.Find("Canvas/Gen/CompanyNameSettingPanel/back/CompanyName/InputField/Text").GetComponent<Text>().text;
         QuestionModel.instance.SetCompanyName(m_name);
+        // The new game ranked the company before it had this name: rebuild the ranking without
+        // that entry.
+        GameManage.instance.RefCompanyList();
         // isGameOver is cleared here, before the exit animation plays.
         GameManage.instance.isGameOver = false;
         this.GetComponent<Animation>().Play("UIOutAnim");
