@@ -47,7 +47,7 @@ public class CompanyNameUIContorl : MonoBehaviour
         // The name is read from the displayed Text child, not from InputField.text.
         string m_name = GameObject.Find("Canvas/Gen/CompanyNameSettingPanel/back/CompanyName/InputField/Text").GetComponent<Text>().text;
         QuestionModel.instance.SetCompanyName(m_name);
-        // The new game ranked the company before it had this name: rebuild the ranking without
+        // The new game ranked the company before it had a name: rebuild the ranking without
         // that entry.
         GameManage.instance.RefCompanyList();
         // isGameOver is cleared here, before the exit animation plays.

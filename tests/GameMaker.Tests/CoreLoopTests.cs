@@ -37,7 +37,7 @@ public class CoreLoopTests
                 "click " + Gen + "CompanyNameSettingPanel/back/OKButton", "wait 0.6");
 
             Assert.Equal(expected, QuestionModel.instance.companyName);
-            Assert.DoesNotContain(GameManage.instance.CompanyAssestsList, c => c.CompanyName == "");
+            Assert.DoesNotContain(GameManage.instance.CompanyAssestsList, c => string.IsNullOrEmpty(c.CompanyName));
             string screen = Game.Show();
             Assert.Contains(Gen + "TempAnim/Text  \"开业大吉\"", screen);
             Assert.Contains(Gen + "BossRoomHelpPanel/back/CloseButton  [button]", screen);
