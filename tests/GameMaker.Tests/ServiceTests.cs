@@ -41,9 +41,7 @@ public class ServiceTests
     [Fact]
     public void UnderagePlayerIsSentBackToTitleWhenPlayTimeIsUsed()
     {
-        Game.Start();
-        Game.Run("click Canvas/Gen/OriginPanel/Gen/NewButton", "wait 2", "click Canvas/Gen/beginUI/back/OKButton", "wait 2",
-            "click Canvas/Gen/CompanyNameSettingPanel/back/OKButton", "wait 3");
+        Game.Office();
         GameManage.instance.realNameState = GameManage.RealName.Underage;
         GameManage.instance.PlayTime = GameManage.instance.PlayTimeMax + 10;
 
@@ -194,9 +192,7 @@ public class ServiceTests
     [Fact]
     public void DeskAdGivesIncomeOnceThenWaitsForItsCooldown()
     {
-        Game.Start();
-        Game.Run("click Canvas/Gen/OriginPanel/Gen/NewButton", "wait 2", "click Canvas/Gen/beginUI/back/OKButton", "wait 2",
-            "click Canvas/Gen/CompanyNameSettingPanel/back/OKButton", "wait 3");
+        Game.Office();
         AdsManager ads = AdsManager.instance;
         string slot = ads.getVideoCodeId(AdsManager.VideoSceneName.BossDeskIncome);
         ads.loadRewardVideo(slot, code => { });
