@@ -319,7 +319,7 @@ public class OriginUIControl : MonoBehaviour
         foreach (BossModel.History His in BossM.HistoryList)
         {
             GameObject.Find("Canvas/Gen/OriginPanel/Gen/HistoryPanel").SetActive(true);
-            GameObject.Find("Canvas/Gen/OriginPanel/Gen/RoleAnim").SetActive(false);
+            transform.Find("Gen/RoleAnim").gameObject.SetActive(false);
             GameObject myObj = GameObject.Find("Canvas/Gen/OriginPanel/Gen/logo");
             myObj.GetComponent<RectTransform>().localPosition = new Vector3(0, 380, 0);
             myObj.GetComponent<Animation>().Play("LogoRoleAnim");

@@ -20,6 +20,7 @@ public class TitleTests
     {
         Game.Start();
         BossModel.instance.AddHistory("2018年1月 - 2033年1月", "大作", QuestionModel.GameType.RPG, "老牌公司", 3, 120000, 2, 900000);
+        BossModel.instance.AddHistory("2033年1月 - 2048年1月", "续作", QuestionModel.GameType.RPG, "新秀公司", 5, 80000, 4, 500000);
         SaveDataModel.SaveData();
 
         Game.Start(fresh: false);
@@ -27,6 +28,7 @@ public class TitleTests
         string screen = Game.Show();
         Assert.Contains("HistoryText/companyName  \"老牌公司\"", screen);
         Assert.Contains("《大作》", screen);
+        Assert.Contains("HistoryText#2/companyName  \"新秀公司\"", screen);
         Assert.Empty(Game.Errors());
     }
 }
