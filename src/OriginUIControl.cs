@@ -61,11 +61,11 @@ public class OriginUIControl : MonoBehaviour
         else
         {
             BossM = GameObject.Find("questionModel").GetComponent<BossModel>();
+            GameManage.instance.isPlaySound = true;
+            GameManage.instance.realNameState = GameManage.RealName.Adult;
             BossM.InitColListOnFirstGame();
             BossM.InitItemImageList();
             BossM.InitBossImage();
-            GameManage.instance.isPlaySound = true;
-            GameManage.instance.realNameState = GameManage.RealName.Adult;
 
         }
         SoundContrl.instance.PlayBGM();

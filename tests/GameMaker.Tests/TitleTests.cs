@@ -13,6 +13,9 @@ public class TitleTests
         Assert.True(PersonModel.instance.PersonBank.Count > 0);
         Assert.True(GameManage.instance.CompanyAssestsList.Count >= 11);
         Assert.Empty(Game.Errors());
+
+        Game.Start(fresh: false);
+        Assert.True(GameManage.instance.isPlaySound);
     }
 
     [Fact]
