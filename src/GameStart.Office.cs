@@ -49,6 +49,8 @@ public static partial class GameStart
         uiM.ItemImageSettingUIPre = items.gameObject;
 
         BoxUIcontrol box = Pre<BoxUIcontrol>("BoxPanel");
+        // The reward button is hidden until ShowAdsButton scales it up.
+        box.transform.Find("back/Reward").localScale = Vector3.zero;
         Btn(box, "back/BuyButton/Image", "OnBuyButton");
         Btn(box, "back/CloseButton", "OutAnim");
         Clip(box, "UIOutAnim", "DestroyThis");

@@ -234,7 +234,7 @@ public class ServiceTests
     [Fact]
     public void AdCooldownsAndBoxDailyCap()
     {
-        Game.Start();
+        Game.Office();
         AdsManager ads = AdsManager.instance;
         Assert.False(ads.isTimeOverforAdsDure(AdsManager.VideoSceneName.BossDeskIncome));
         Assert.True(ads.isTimeOverforAdsDure(AdsManager.VideoSceneName.ParkDailog));
@@ -251,6 +251,17 @@ public class ServiceTests
         ads.LastBoxAdsShowTime = DateTime.Now.AddDays(-1);
         Assert.True(ads.isBoxAdsCountMax());
         Assert.Equal(0, ads.BoxAdsCount);
+
+        // The fifth view of the day, then the box closed and reopened: no sixth view.
+        ads.BoxAdsCount = ads.c_BoxAdsCountMax - 1;
+        ads.LastBoxAdsShowTime = DateTime.Now;
+        string open = "click Canvas/Gen/topPanel/BoxButton", reward = "click Canvas/Gen/BoxPanel/back/Reward";
+        Game.Run(open, "wait 1", reward, "wait 0.2", MessageOK, "wait 1", "click Canvas/Gen/BoxPanel/back/CloseButton", "wait 1", open, "wait 1");
+        float coins = BossModel.instance.GoldCoin;
+        Assert.DoesNotContain("BoxPanel/back/Reward", Game.Show());
+        Assert.Contains("hidden", Game.Run(reward, "wait 0.2"));
+        Assert.Equal(coins, BossModel.instance.GoldCoin);
+        Assert.Equal(ads.c_BoxAdsCountMax, ads.BoxAdsCount);
     }
 
     [Fact]
