@@ -183,6 +183,7 @@ public class PlatReportUIControl : MonoBehaviour
         // The list is rebuilt on each call, and a new panel is created for each platform that is
         // on, so calling this twice creates duplicate panels.
         PlatDataList = new List<m_PlatData>();
+        QuestionModel.instance.DUNNum = 0;
         //平台数据
         foreach (QuestionModel.PlatDataSt x in QuestionModel.instance.CurrPlatList)
         {
@@ -238,6 +239,8 @@ public class PlatReportUIControl : MonoBehaviour
         // indexes ratio, so it must be 0 to 2.
         float m_DNU = QuestionModel.instance.DNUStand * m_PlatStanddata.ratio[m_PlatData.Level] * ((100 + m_ParaBrand) / 100) * QuestionModel.instance.GameScaleData[(int)QuestionModel.instance.gameScale].ParaG * m_ParaPopularity * (1 + m_ParaMean / 100);
         float m_ARPU = QuestionModel.instance.ARPUStand * ((100 + m_ParaBrand) / 100) * m_ParaReward;
+        QuestionModel.instance.DUNNum += m_DNU;
+        QuestionModel.instance.ARPUNum = m_ARPU;
         // Both new users and bills are multiplied by reportUnit * 3 to cover the whole report
         // period.
         float m_NewAdd = m_DNU * GameManage.instance.reportUnit * 3;
@@ -249,6 +252,7 @@ public class PlatReportUIControl : MonoBehaviour
             m_Where = 120;
         if (m_Where < 80)
             m_Where = 80;
+        QuestionModel.instance.remainNum = 1 - 0.4f * m_Where / 100;
         float m_Churn = m_PlatData.Player * 0.4f * (m_Where / 100);
 
         m_PlatDaraSt.Player = m_PlatData.Player + m_NewAdd - m_Churn;

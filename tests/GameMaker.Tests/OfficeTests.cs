@@ -238,6 +238,26 @@ public class OfficeTests
         Assert.True((bool)showing.GetValue(help));
         Game.Run("wait 3");
         Assert.False((bool)showing.GetValue(help));
+
+        // A launched game's quarterly report sets the data panel's figures.
+        CoreLoopTests.Answer("Left");
+        Game.Run("click Canvas/Gen/ProjectSettingPanel/Gen/OKButton", "wait 1", "click Canvas/Gen/CalendarHelpPanel/back/CloseButton", "wait 1");
+        QuestionModel.instance.callback("SetPlatIsOn", new float[9], "hardcore", "Null", 1, 0.5f, 0, 0, 0);
+        QuestionModel.currentData[7] = 25;
+        QuestionModel.instance.PendingQuestionsList.Insert(0, QuestionModel.instance.GetQuestionByIndex(18));
+        UIManager.instance.RefresQuestions();
+        CoreLoopTests.Answer("Right");
+        Assert.Equal(QuestionModel.Stage.Opera, QuestionModel.gameStage);
+        GameManage.instance.weekForReport = 12;
+        GameManage.instance.weekAdd(1);
+        Game.Run("wait 0.1", "click Canvas/Gen/newReportPanel/back/OKButton", "wait 1");
+        float kept = 1 - 0.4f * System.Math.Clamp(100 - QuestionModel.currentData[4], 80f, 120f) / 100;
+        Game.Run("click Canvas/Gen/PlatReportPanel/back/OKButton", "wait 1", "click Canvas/Gen/reportPanel/Button/Button", "wait 1",
+            "click Canvas/Gen/tacticPanel/tacticback/Button1", "wait 2", "click Canvas/Gen/topPanel/dauPanel", "wait 1");
+        screen = Game.Show();
+        Assert.Contains("gamedata/Panel/remain/num  \"" + (kept * 100).ToString("f1") + "%\"", screen);
+        Assert.DoesNotContain("gamedata/Panel/ARPU/num  \"0.00\"", screen);
+        Assert.DoesNotContain("gamedata/Panel/DNU/num  \"0\"", screen);
         Assert.Empty(Game.Errors());
     }
 }
