@@ -240,8 +240,7 @@ public class OfficeTests
         Assert.False((bool)showing.GetValue(help));
 
         // A launched game's quarterly report sets the data panel's figures.
-        CoreLoopTests.Answer("Left");
-        Game.Run("click Canvas/Gen/ProjectSettingPanel/Gen/OKButton", "wait 1", "click Canvas/Gen/CalendarHelpPanel/back/CloseButton", "wait 1");
+        CoreLoopTests.StartProject();
         QuestionModel.instance.callback("SetPlatIsOn", new float[9], "hardcore", "Null", 1, 0.5f, 0, 0, 0);
         QuestionModel.currentData[7] = 25;
         QuestionModel.instance.PendingQuestionsList.Insert(0, QuestionModel.instance.GetQuestionByIndex(18));
