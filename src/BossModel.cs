@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine.UI;
 
 /// <summary>
@@ -587,7 +588,7 @@ public class BossModel : MonoBehaviour
         {
             if (int.TryParse(CsvList[j][0], out cs.index))
             {
-                cs.weight = float.Parse(CsvList[j][1]);
+                cs.weight = float.Parse(CsvList[j][1], CultureInfo.InvariantCulture);
                 cs.Path = CsvList[j][2];
                 cs.type = (BoxUIcontrol.ItemType)Enum.Parse(typeof(BoxUIcontrol.ItemType), CsvList[j][3]);
                 cs.roleType = (RoleImageControl.RoleImage)Enum.Parse(typeof(RoleImageControl.RoleImage), CsvList[j][4]);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -94,7 +95,7 @@ public class EmploySkillManager : MonoBehaviour
                     m_skill.name = m_IdList[i][++m_nCol];
                     m_skill.image = m_IdList[i][++m_nCol];
                     m_skill.summary = m_IdList[i][++m_nCol];
-                    m_skill.limitFavor = float.Parse(m_IdList[i][++m_nCol]);
+                    m_skill.limitFavor = float.Parse(m_IdList[i][++m_nCol], CultureInfo.InvariantCulture);
                     m_skill.limitEvent = new List<int>();
                     // Event ids are separated by '|'; entries that are not ints are dropped, so an
                     // empty cell gives an empty list, which means no event condition.
@@ -107,7 +108,7 @@ public class EmploySkillManager : MonoBehaviour
                         }
                     }
                     m_skill.limitSummary = m_IdList[i][++m_nCol];
-                    m_skill.cdWeek = float.Parse(m_IdList[i][++m_nCol]);
+                    m_skill.cdWeek = float.Parse(m_IdList[i][++m_nCol], CultureInfo.InvariantCulture);
                     m_skill.effectList = new List<stSkillEffect>();
 
                     string[] _effects = m_IdList[i][++m_nCol].Split('|');
@@ -120,7 +121,7 @@ public class EmploySkillManager : MonoBehaviour
                         if (_effectStr[0] != "")
                         {
                             m_effect.effect = (eSkillEffect)System.Enum.Parse(typeof(eSkillEffect), _effectStr[0]);
-                            m_effect.value = float.Parse(_effectStr[1]);
+                            m_effect.value = float.Parse(_effectStr[1], CultureInfo.InvariantCulture);
                             m_skill.effectList.Add(m_effect);
                         }
                     }

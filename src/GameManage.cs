@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class GameManage : MonoBehaviour
@@ -707,8 +708,8 @@ public class GameManage : MonoBehaviour
             {
                 m_CompanyAssests.Rank = result;
                 m_CompanyAssests.CompanyName = allStringList[h][1];
-                // Columns are rank, name and assets. float.Parse uses the current culture.
-                m_CompanyAssests.Assests = float.Parse(allStringList[h][2]);
+                // Columns are rank, name and assets, read with a '.' decimal point on every device.
+                m_CompanyAssests.Assests = float.Parse(allStringList[h][2], CultureInfo.InvariantCulture);
 
                 if (debug) Debug.Log(m_CompanyAssests.Rank + "  " + m_CompanyAssests.CompanyName);
                 CompanyAssestsList.Add(m_CompanyAssests);
@@ -839,15 +840,15 @@ public class GameManage : MonoBehaviour
                 j = 1;
                 // Columns in order are index, weight, event text, asset ratio in percent, callback
                 // name and param.
-                m_RandEventSt.weight = float.Parse(allStringList[h][j]);
+                m_RandEventSt.weight = float.Parse(allStringList[h][j], CultureInfo.InvariantCulture);
                 j++;
                 m_RandEventSt.EventText = allStringList[h][j];
                 j++;
-                m_RandEventSt.AssRatio = float.Parse(allStringList[h][j]);
+                m_RandEventSt.AssRatio = float.Parse(allStringList[h][j], CultureInfo.InvariantCulture);
                 j++;
                 m_RandEventSt.callback = allStringList[h][j];
                 j++;
-                m_RandEventSt.param = float.Parse(allStringList[h][j]);
+                m_RandEventSt.param = float.Parse(allStringList[h][j], CultureInfo.InvariantCulture);
 
                 if (debug) Debug.Log(m_RandEventSt.index + "  " + m_RandEventSt.EventText + "   " + m_RandEventSt.AssRatio);
                 RandEventList.Add(m_RandEventSt);

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Reflection;           //反射类   
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -153,7 +154,7 @@ public class PersonModel : MonoBehaviour
                 // cost.
                 for (int j = 5; j < 5 + PersonDataCount; j++)
                 {
-                    Persontemp.Data[j - 5] = float.Parse(ReadLabel[i][j]);
+                    Persontemp.Data[j - 5] = float.Parse(ReadLabel[i][j], CultureInfo.InvariantCulture);
                 }
                 Persontemp.roleState = RoleUIControl.RoleState.Work;
                 Persontemp.CurrTime = 0;
@@ -319,7 +320,7 @@ public class PersonModel : MonoBehaviour
                     // Each waypoint takes three cells, x, y and then its action, so a path with 2
                     // points reads cells 3..8; postionNum must match the cells present or parsing
                     // throws.
-                    temp.postionlist.Add(new Vector2(float.Parse(ReadLabel[i][nTemp]), float.Parse(ReadLabel[i][nTemp + 1])));
+                    temp.postionlist.Add(new Vector2(float.Parse(ReadLabel[i][nTemp], CultureInfo.InvariantCulture), float.Parse(ReadLabel[i][nTemp + 1], CultureInfo.InvariantCulture)));
                     nTemp += 2;
                     temp.ActionList.Add((PersonAction)System.Enum.Parse(typeof(PersonAction), ReadLabel[i][nTemp]));
                     nTemp += 1;
@@ -426,26 +427,26 @@ public class PersonModel : MonoBehaviour
             if (int.TryParse(ReadLabel[i][0], out nTemp))         //判断是否能正确读取数据
             {
                 temp.index = nTemp;
-                temp.weight = float.Parse(ReadLabel[i][1]);
+                temp.weight = float.Parse(ReadLabel[i][1], CultureInfo.InvariantCulture);
                 temp.roleIndex = int.Parse(ReadLabel[i][2]);
                 temp.Plat = ReadLabel[i][3];
                 // Columns from here are read in a fixed order by a moving cursor; with
                 // PersonDataCount 4 and two cells per range, the person ranges take 8 cells
                 // starting at column 8.
                 nTemp = 4;
-                temp.timeMin = float.Parse(ReadLabel[i][nTemp]);
-                temp.timeMax = float.Parse(ReadLabel[i][nTemp + 1]);
+                temp.timeMin = float.Parse(ReadLabel[i][nTemp], CultureInfo.InvariantCulture);
+                temp.timeMax = float.Parse(ReadLabel[i][nTemp + 1], CultureInfo.InvariantCulture);
                 nTemp += 2;
-                temp.weekMin = float.Parse(ReadLabel[i][nTemp]);
-                temp.weekMax = float.Parse(ReadLabel[i][nTemp + 1]);
+                temp.weekMin = float.Parse(ReadLabel[i][nTemp], CultureInfo.InvariantCulture);
+                temp.weekMax = float.Parse(ReadLabel[i][nTemp + 1], CultureInfo.InvariantCulture);
                 nTemp += 2;
                 // Each row stores [min, max] pairs: column 0 is the lower bound and column 1 the
                 // upper.
                 temp.PersonData = new float[PersonDataCount, 2];
                 for (int j = 0; j < PersonDataCount; j++)
                 {
-                    temp.PersonData[j, 0] = float.Parse(ReadLabel[i][nTemp]);
-                    temp.PersonData[j, 1] = float.Parse(ReadLabel[i][nTemp + 1]);
+                    temp.PersonData[j, 0] = float.Parse(ReadLabel[i][nTemp], CultureInfo.InvariantCulture);
+                    temp.PersonData[j, 1] = float.Parse(ReadLabel[i][nTemp + 1], CultureInfo.InvariantCulture);
                     nTemp += 2;
                 }
                 // QuestionModel.dataCount decides how many min/max pairs follow, so changing it
@@ -453,16 +454,16 @@ public class PersonModel : MonoBehaviour
                 temp.limitData = new float[QuestionModel.dataCount, 2];
                 for (int j = 0; j < QuestionModel.dataCount; j++)
                 {
-                    temp.limitData[j, 0] = float.Parse(ReadLabel[i][nTemp]);
-                    temp.limitData[j, 1] = float.Parse(ReadLabel[i][nTemp + 1]);
+                    temp.limitData[j, 0] = float.Parse(ReadLabel[i][nTemp], CultureInfo.InvariantCulture);
+                    temp.limitData[j, 1] = float.Parse(ReadLabel[i][nTemp + 1], CultureInfo.InvariantCulture);
                     nTemp += 2;
                 }
-                temp.profitMin = float.Parse(ReadLabel[i][nTemp]);
-                temp.profitMax = float.Parse(ReadLabel[i][nTemp+1]);
+                temp.profitMin = float.Parse(ReadLabel[i][nTemp], CultureInfo.InvariantCulture);
+                temp.profitMax = float.Parse(ReadLabel[i][nTemp+1], CultureInfo.InvariantCulture);
                 nTemp += 2;
                 temp.movePathIndex = int.Parse(ReadLabel[i][nTemp]);
                 nTemp += 1;
-                temp.speed = float.Parse(ReadLabel[i][nTemp]);
+                temp.speed = float.Parse(ReadLabel[i][nTemp], CultureInfo.InvariantCulture);
                 nTemp += 1;
                 temp.Func = ReadLabel[i][nTemp];
                 nTemp += 1;

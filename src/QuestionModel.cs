@@ -3,6 +3,7 @@ using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Runtime.InteropServices;
+using System.Globalization;
 using UnityEngine.Networking;
 using UnityEngine.Events;
 
@@ -799,9 +800,9 @@ public class QuestionModel : MonoBehaviour
                 tempInt = 2;
                 question.eventType = (EventType)System.Enum.Parse(typeof(EventType), rowTemp[i][tempInt]);
                 tempInt += 1;
-                question.weight = float.Parse(rowTemp[i][tempInt]);
+                question.weight = float.Parse(rowTemp[i][tempInt], CultureInfo.InvariantCulture);
                 question.weightFunc = rowTemp[i][tempInt + 1];
-                question.weightFuncPara = float.Parse(rowTemp[i][tempInt + 2]);
+                question.weightFuncPara = float.Parse(rowTemp[i][tempInt + 2], CultureInfo.InvariantCulture);
                 tempInt += 3;
                 if (debug)
                 {
@@ -819,7 +820,7 @@ public class QuestionModel : MonoBehaviour
                 tempInt++;
                 question.Plat = rowTemp[i][tempInt];
                 tempInt++;
-                question.addWeek = float.Parse(rowTemp[i][tempInt]);
+                question.addWeek = float.Parse(rowTemp[i][tempInt], CultureInfo.InvariantCulture);
                 tempInt++;
                 question.limitData = new float[dataCount, 2];
                 for (int j = 0; j < question.limitData.GetLength(0); j++)
@@ -827,13 +828,13 @@ public class QuestionModel : MonoBehaviour
                     for (int k = 0; k < 2; k++)
                     {
 
-                        question.limitData[j, k] = float.Parse(rowTemp[i][tempInt]);
+                        question.limitData[j, k] = float.Parse(rowTemp[i][tempInt], CultureInfo.InvariantCulture);
                         tempInt++;
                     }
                 }
 
-                question.profitMin = float.Parse(rowTemp[i][tempInt]);
-                question.profitMax = float.Parse(rowTemp[i][tempInt + 1]);
+                question.profitMin = float.Parse(rowTemp[i][tempInt], CultureInfo.InvariantCulture);
+                question.profitMax = float.Parse(rowTemp[i][tempInt + 1], CultureInfo.InvariantCulture);
                 tempInt += 2;
                 question.forPara = bool.Parse(rowTemp[i][tempInt]);
                 tempInt++;
@@ -860,18 +861,18 @@ public class QuestionModel : MonoBehaviour
 
                 for (int j = 0; j < question.leftResult.Length; j++)
                 {
-                    question.leftResult[j] = float.Parse(rowTemp[i][tempInt]);
+                    question.leftResult[j] = float.Parse(rowTemp[i][tempInt], CultureInfo.InvariantCulture);
                     tempInt++;
                 }
 
                 question.leftCallBack = rowTemp[i][tempInt];
                 question.leftBCstring1 = rowTemp[i][tempInt + 1];
                 question.leftBCstring2 = rowTemp[i][tempInt + 2];
-                question.leftBCNum1 = float.Parse(rowTemp[i][tempInt + 3]);
-                question.leftBCNum2 = float.Parse(rowTemp[i][tempInt + 4]);
-                question.leftBCNum3 = float.Parse(rowTemp[i][tempInt + 5]);
-                question.leftBCNum4 = float.Parse(rowTemp[i][tempInt + 6]);
-                question.leftBCNum5 = float.Parse(rowTemp[i][tempInt + 7]);
+                question.leftBCNum1 = float.Parse(rowTemp[i][tempInt + 3], CultureInfo.InvariantCulture);
+                question.leftBCNum2 = float.Parse(rowTemp[i][tempInt + 4], CultureInfo.InvariantCulture);
+                question.leftBCNum3 = float.Parse(rowTemp[i][tempInt + 5], CultureInfo.InvariantCulture);
+                question.leftBCNum4 = float.Parse(rowTemp[i][tempInt + 6], CultureInfo.InvariantCulture);
+                question.leftBCNum5 = float.Parse(rowTemp[i][tempInt + 7], CultureInfo.InvariantCulture);
                 tempInt += 8;
 
                 question.rightAnswer = rowTemp[i][tempInt];
@@ -884,18 +885,18 @@ public class QuestionModel : MonoBehaviour
 
                 for (int j = 0; j < question.rightResult.Length; j++)
                 {
-                    question.rightResult[j] = float.Parse(rowTemp[i][tempInt]);
+                    question.rightResult[j] = float.Parse(rowTemp[i][tempInt], CultureInfo.InvariantCulture);
                     tempInt++;
                 }
 
                 question.rightCallBack = rowTemp[i][tempInt];
                 question.rightBCstring1 = rowTemp[i][tempInt + 1];
                 question.rightBCstring2 = rowTemp[i][tempInt + 2];
-                question.rightBCNum1 = float.Parse(rowTemp[i][tempInt + 3]);
-                question.rightBCNum2 = float.Parse(rowTemp[i][tempInt + 4]);
-                question.rightBCNum3 = float.Parse(rowTemp[i][tempInt + 5]);
-                question.rightBCNum4 = float.Parse(rowTemp[i][tempInt + 6]);
-                question.rightBCNum5 = float.Parse(rowTemp[i][tempInt + 7]);
+                question.rightBCNum1 = float.Parse(rowTemp[i][tempInt + 3], CultureInfo.InvariantCulture);
+                question.rightBCNum2 = float.Parse(rowTemp[i][tempInt + 4], CultureInfo.InvariantCulture);
+                question.rightBCNum3 = float.Parse(rowTemp[i][tempInt + 5], CultureInfo.InvariantCulture);
+                question.rightBCNum4 = float.Parse(rowTemp[i][tempInt + 6], CultureInfo.InvariantCulture);
+                question.rightBCNum5 = float.Parse(rowTemp[i][tempInt + 7], CultureInfo.InvariantCulture);
                 tempInt += 8;
 
                 // Each trigger list starts with a count cell followed by that many index/week

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class RoleModel : MonoBehaviour
@@ -70,8 +71,8 @@ public class RoleModel : MonoBehaviour
                 for (int j = 0; j < ImageNum; j++)
                 {
                     temp.Images[j].Index = int.Parse(row[1 + j * 3]);
-                    temp.Images[j].OffsetX = float.Parse(row[2 + j * 3]);
-                    temp.Images[j].OffsetY = float.Parse(row[3 + j * 3]);
+                    temp.Images[j].OffsetX = float.Parse(row[2 + j * 3], CultureInfo.InvariantCulture);
+                    temp.Images[j].OffsetY = float.Parse(row[3 + j * 3], CultureInfo.InvariantCulture);
                 }
                 RoleBank.Add(temp);
             }

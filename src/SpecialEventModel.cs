@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -127,9 +128,8 @@ public class SpecialEventModel : MonoBehaviour
                 tempPint++;
                 scTemp.QuestionType = (QuestionModel.EventType)Enum.Parse(typeof(QuestionModel.EventType), csvData[i][tempPint]);
                 tempPint++;
-                // float.Parse uses the current culture, so the decimal separator in the table
-                // depends on the device locale.
-                scTemp.Weight = float.Parse(csvData[i][tempPint]);
+                // The table's '.' decimal point is read the same on every device locale.
+                scTemp.Weight = float.Parse(csvData[i][tempPint], CultureInfo.InvariantCulture);
                 tempPint++;
                 scTemp.LimitStage = (QuestionModel.Stage)Enum.Parse(typeof(QuestionModel.Stage), csvData[i][tempPint]);
                 tempPint++;

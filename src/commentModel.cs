@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -91,15 +92,15 @@ public class commentModel : MonoBehaviour {
                 continue;
             }
             tmpData.Index = index;
-            tmpData.prob = float.Parse(commentData[i][1]);
+            tmpData.prob = float.Parse(commentData[i][1], CultureInfo.InvariantCulture);
             tmpData.type = (QuestionModel.GameType)System.Enum.Parse(typeof(QuestionModel.GameType), commentData[i][2]);
             tmpData.Title = commentData[i][3];
             tmpData.Name = commentData[i][4];
             tmpData.Image = int.Parse(commentData[i][5]);
             tmpData.Star = int.Parse(commentData[i][6]);
             tmpData.Information = commentData[i][7];
-            tmpData.WeekMin = float.Parse(commentData[i][8]);
-            tmpData.WeekMax = float.Parse(commentData[i][9]);
+            tmpData.WeekMin = float.Parse(commentData[i][8], CultureInfo.InvariantCulture);
+            tmpData.WeekMax = float.Parse(commentData[i][9], CultureInfo.InvariantCulture);
             tmpData.stageLimit = (QuestionModel.Stage)System.Enum.Parse(typeof(QuestionModel.Stage), commentData[i][10]);
             // project data
             tmpData.LimitData = new float[QuestionModel.dataCount, 2];
@@ -108,11 +109,11 @@ public class commentModel : MonoBehaviour {
             index = 11;
             for (int x = 0; x < QuestionModel.dataCount; x++)
             {
-                tmpData.LimitData[x, 0] = float.Parse(commentData[i][index]);
-                tmpData.LimitData[x, 1] = float.Parse(commentData[i][index + 1]);
+                tmpData.LimitData[x, 0] = float.Parse(commentData[i][index], CultureInfo.InvariantCulture);
+                tmpData.LimitData[x, 1] = float.Parse(commentData[i][index + 1], CultureInfo.InvariantCulture);
                 index += 2;
             }
-            tmpData.profitMin = float.Parse(commentData[i][index]); tmpData.profitMax = float.Parse(commentData[i][index + 1]); index += 2;
+            tmpData.profitMin = float.Parse(commentData[i][index], CultureInfo.InvariantCulture); tmpData.profitMax = float.Parse(commentData[i][index + 1], CultureInfo.InvariantCulture); index += 2;
 
 
             // para pre questions

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -148,14 +149,14 @@ public class tacticModel : MonoBehaviour
             if (int.TryParse(fileDataList[i][0], out index))
             {
                 tempQuestion.Index = index;
-                tempQuestion.Weight = float.Parse(fileDataList[i][1]);
+                tempQuestion.Weight = float.Parse(fileDataList[i][1], CultureInfo.InvariantCulture);
                 tempQuestion.WeightFunc = fileDataList[i][2];
-                tempQuestion.WeightFuncPara = float.Parse(fileDataList[i][3]);
+                tempQuestion.WeightFuncPara = float.Parse(fileDataList[i][3], CultureInfo.InvariantCulture);
                 tempQuestion.Type = (QuestionModel.GameType)System.Enum.Parse(typeof(QuestionModel.GameType), fileDataList[i][4]);
                 tempQuestion.Title = fileDataList[i][5];
                 tempQuestion.Information = fileDataList[i][6];
-                tempQuestion.WeekMin = float.Parse(fileDataList[i][7]);
-                tempQuestion.WeekMax = float.Parse(fileDataList[i][8]);
+                tempQuestion.WeekMin = float.Parse(fileDataList[i][7], CultureInfo.InvariantCulture);
+                tempQuestion.WeekMax = float.Parse(fileDataList[i][8], CultureInfo.InvariantCulture);
                 tempQuestion.StageLimit = (QuestionModel.Stage)System.Enum.Parse(typeof(QuestionModel.Stage), fileDataList[i][9]);
                 tempQuestion.LimitData = new float[QuestionModel.dataCount, 2];
 
@@ -166,20 +167,20 @@ public class tacticModel : MonoBehaviour
                 //导量限制，包括研发进度（已完成） 和营销量（预期市场规模），都是一个和 负一 的对比
                 for (int j = 0; j < QuestionModel.dataCount; j++)
                 {
-                    tempQuestion.LimitData[j, 0] = float.Parse(fileDataList[i][index]);
-                    tempQuestion.LimitData[j, 1] = float.Parse(fileDataList[i][index + 1]);
+                    tempQuestion.LimitData[j, 0] = float.Parse(fileDataList[i][index], CultureInfo.InvariantCulture);
+                    tempQuestion.LimitData[j, 1] = float.Parse(fileDataList[i][index + 1], CultureInfo.InvariantCulture);
                     index += 2;
                 }
 
-                tempQuestion.profitMin = float.Parse(fileDataList[i][index]);
-                tempQuestion.profitMax = float.Parse(fileDataList[i][index + 1]);
+                tempQuestion.profitMin = float.Parse(fileDataList[i][index], CultureInfo.InvariantCulture);
+                tempQuestion.profitMax = float.Parse(fileDataList[i][index + 1], CultureInfo.InvariantCulture);
                 index += 2;
 
                 //结果导量
                 tempQuestion.ResultData = new float[QuestionModel.dataCount];
                 for (int j = 0; j < QuestionModel.dataCount; j++)
                 {
-                    tempQuestion.ResultData[j] = float.Parse(fileDataList[i][index]);
+                    tempQuestion.ResultData[j] = float.Parse(fileDataList[i][index], CultureInfo.InvariantCulture);
                     index++;
                 }
                 tempQuestion.Callback = fileDataList[i][index];//返回函数

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -108,9 +109,9 @@ public class WorldEventsModel : MonoBehaviour {
             // later one. An unparsable cell throws, and no further rows are loaded.
             int num = 1;
             tmpData.PersonIndex = int.Parse(WorldEventsData[i][num]); num++;
-            tmpData.Weight = float.Parse(WorldEventsData[i][num]); num++;
+            tmpData.Weight = float.Parse(WorldEventsData[i][num], CultureInfo.InvariantCulture); num++;
             tmpData.Plat = WorldEventsData[i][num]; num++;
-            tmpData.AddWeek = float.Parse(WorldEventsData[i][num]); num++;
+            tmpData.AddWeek = float.Parse(WorldEventsData[i][num], CultureInfo.InvariantCulture); num++;
             tmpData.WorldTimeMin = int.Parse(WorldEventsData[i][num]); tmpData.WorldTimeMax = int.Parse(WorldEventsData[i][num+1]); num += 2;
             tmpData.ProjectWeekMin = int.Parse(WorldEventsData[i][num]); tmpData.ProjectWeekMax = int.Parse(WorldEventsData[i][num + 1]); num += 2;
             tmpData.LimitgameStage = (QuestionModel.Stage)System.Enum.Parse(typeof(QuestionModel.Stage), WorldEventsData[i][num]); num++;
@@ -121,8 +122,8 @@ public class WorldEventsModel : MonoBehaviour {
             // PersonModel.PersonDataCount columns.
             for (int x = 0; x < PersonModel.PersonDataCount; x++)
             {
-                tmpData.LimitPersonData[x, 0] = float.Parse(WorldEventsData[i][num]);
-                tmpData.LimitPersonData[x, 1] = float.Parse(WorldEventsData[i][num + 1]);
+                tmpData.LimitPersonData[x, 0] = float.Parse(WorldEventsData[i][num], CultureInfo.InvariantCulture);
+                tmpData.LimitPersonData[x, 1] = float.Parse(WorldEventsData[i][num + 1], CultureInfo.InvariantCulture);
                 num += 2;
             }
             // project data
@@ -131,12 +132,12 @@ public class WorldEventsModel : MonoBehaviour {
             // block.
             for (int x = 0; x < QuestionModel.dataCount; x++)
             {
-                tmpData.LimitProjectData[x, 0] = float.Parse(WorldEventsData[i][num]);
-                tmpData.LimitProjectData[x, 1] = float.Parse(WorldEventsData[i][num + 1]);
+                tmpData.LimitProjectData[x, 0] = float.Parse(WorldEventsData[i][num], CultureInfo.InvariantCulture);
+                tmpData.LimitProjectData[x, 1] = float.Parse(WorldEventsData[i][num + 1], CultureInfo.InvariantCulture);
                 num += 2;
             }
-            tmpData.CompanyAssestMin = float.Parse(WorldEventsData[i][num]); tmpData.CompanyAssestMax = float.Parse(WorldEventsData[i][num + 1]); num +=2;
-            tmpData.profitMin = float.Parse(WorldEventsData[i][num]); tmpData.profitMax = float.Parse(WorldEventsData[i][num + 1]); num+=2;
+            tmpData.CompanyAssestMin = float.Parse(WorldEventsData[i][num], CultureInfo.InvariantCulture); tmpData.CompanyAssestMax = float.Parse(WorldEventsData[i][num + 1], CultureInfo.InvariantCulture); num +=2;
+            tmpData.profitMin = float.Parse(WorldEventsData[i][num], CultureInfo.InvariantCulture); tmpData.profitMax = float.Parse(WorldEventsData[i][num + 1], CultureInfo.InvariantCulture); num+=2;
             // bool.Parse accepts only "true" or "false", ignoring case.
             tmpData.forPara = bool.Parse(WorldEventsData[i][num]); num++;
 
@@ -147,14 +148,14 @@ public class WorldEventsModel : MonoBehaviour {
             tmpData.ResPersonDataAns1 = new float[PersonModel.PersonDataCount];
             for (int x = 0; x < PersonModel.PersonDataCount; x++)
             {
-                tmpData.ResPersonDataAns1[x] = float.Parse(WorldEventsData[i][num]);
+                tmpData.ResPersonDataAns1[x] = float.Parse(WorldEventsData[i][num], CultureInfo.InvariantCulture);
                 num++;
             }
 
             tmpData.ResProjectDataAns1 = new float[QuestionModel.dataCount];
             for (int x = 0; x < QuestionModel.dataCount; x++)
             {
-                tmpData.ResProjectDataAns1[x] = float.Parse(WorldEventsData[i][num]);
+                tmpData.ResProjectDataAns1[x] = float.Parse(WorldEventsData[i][num], CultureInfo.InvariantCulture);
                 num++;
             }
 
@@ -166,14 +167,14 @@ public class WorldEventsModel : MonoBehaviour {
             tmpData.ResPersonDataAns2 = new float[PersonModel.PersonDataCount];
             for (int x = 0; x < PersonModel.PersonDataCount; x++)
             {
-                tmpData.ResPersonDataAns2[x] = float.Parse(WorldEventsData[i][num]);
+                tmpData.ResPersonDataAns2[x] = float.Parse(WorldEventsData[i][num], CultureInfo.InvariantCulture);
                 num++;
             }
 
             tmpData.ResProjectDataAns2 = new float[QuestionModel.dataCount];
             for (int x = 0; x < QuestionModel.dataCount; x++)
             {
-                tmpData.ResProjectDataAns2[x] = float.Parse(WorldEventsData[i][num]);
+                tmpData.ResProjectDataAns2[x] = float.Parse(WorldEventsData[i][num], CultureInfo.InvariantCulture);
                 num++;
             }
 

@@ -1,3 +1,5 @@
+using System.Globalization;
+using System.Linq;
 using Xunit;
 
 public class TitleTests
@@ -12,10 +14,26 @@ public class TitleTests
         Assert.Contains("Canvas/Gen/OriginPanel/Gen/ContinueButton  [button]", screen);
         Assert.True(PersonModel.instance.PersonBank.Count > 0);
         Assert.True(GameManage.instance.CompanyAssestsList.Count >= 11);
+        Assert.Equal(GameManage.instance.CompanyAssestsList.Count, GameManage.instance.CompanyAssestsList.Select(c => c.CompanyName).Distinct().Count());
+        Assert.Equal(GameManage.instance.RandEventList.Count, GameManage.instance.RandEventList.Select(e => e.index).Distinct().Count());
         Assert.Empty(Game.Errors());
 
         Game.Start(fresh: false);
         Assert.True(GameManage.instance.isPlaySound);
+
+        // A phone whose locale writes decimals with a comma reads the tables the same way.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Game.Start();
+            Assert.Equal(0.2f, QuestionModel.instance.GetQuestionByIndex(10).leftBCNum1);
+            Assert.Empty(Game.Errors());
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
