@@ -40,7 +40,6 @@ public class RealNameUIControl : MonoBehaviour
 		// The clip name must exist on the same Animation component as "UIEnterAnim". The panel is
 		// not destroyed here. DestroyThis does that separately.
 		this.GetComponent<Animation> ().Play ("UIOutAnim");
-		UIManager.instance.PlayOnButtonAudio ();
 	}
 
 
@@ -80,7 +79,7 @@ public class RealNameUIControl : MonoBehaviour
 			"宋","路","胡","宣","陆","段","仲","幸","蔺","申","浦","古","禄","訾","后","尤",
 			"窦","袁","安","萧","茅","娄","凌","贲","荣","富","伊","司","屠","扶","尚","易",
 			"阙","辛","荆","许","章","柳","常","尹","庞","危","霍","邓","翁","巫","宫","韶",
-			"蒙","堵","农","慎","东","阚","红","","东方","单于","慕容","端木","谷梁","归","西门",
+			"蒙","堵","农","慎","东","阚","红","东方","单于","慕容","端木","谷梁","归","西门",
 			"言","海","福","赫连","太叔","鲜于","巫马","晋","羊舌","商","百","楚","牟",
 			"家","皇甫","申屠","闾丘","公西","闫","微生","佘","姓","法","佴","终","万俟",
 			"尉迟","公孙","司徒","漆雕","汝","岳","伯","鄢","帅","赏","司马","公羊","仲孙",
@@ -3291,10 +3290,11 @@ public class RealNameUIControl : MonoBehaviour
 		// index 17. A shorter ID skips them all. CheckAge then stays 0, and RS is already false
 		// from the length check.
 		if (CheckID.Length >= 18) {
-			// Codes 48..57 are the characters '0'..'9'. All of the first 18 characters must be
-			// digits, whichever of the two lengths was entered.
+			// Codes 48..57 are the characters '0'..'9'. The first 17 characters must be digits and
+			// the 18th, the check character, a digit or X or x, whichever of the two lengths was
+			// entered.
 			for (int i = 0; i < 18; i++) {
-				if ((int)CheckID [i] < 48 || (int)CheckID [i] > 57) {
+				if (((int)CheckID [i] < 48 || (int)CheckID [i] > 57) && !(i == 17 && (CheckID [i] == 'X' || CheckID [i] == 'x'))) {
 					RS = false;
 				}
 			}

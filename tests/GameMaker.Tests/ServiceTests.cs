@@ -36,6 +36,8 @@ public class ServiceTests
         Assert.Equal(GameManage.RealName.Adult, GameManage.instance.realNameState);
         Assert.DoesNotContain("RealNamePanel", Game.Show());
         Assert.Empty(Game.Errors());
+
+        Assert.Equal(GameManage.RealName.Adult, CheckRealName("张三", Id(30, "0101123X")));
     }
 
     [Fact]
@@ -63,6 +65,7 @@ public class ServiceTests
     [InlineData("张", 30, "", GameManage.RealName.UnRegist)]
     [InlineData("张三四五六七八", 30, "", GameManage.RealName.UnRegist)]
     [InlineData("张A", 30, "", GameManage.RealName.UnRegist)]
+    [InlineData("丑三", 30, "", GameManage.RealName.UnRegist)]
     [InlineData("张三", 30, "Y", GameManage.RealName.UnRegist)]
     [InlineData("张三", 30, "1", GameManage.RealName.UnRegist)]
     public void RealNameRulesOnNameAgeAndLength(string name, int age, string suffix, GameManage.RealName expected)
