@@ -17,6 +17,7 @@ public class JavaCallback : AndroidJavaProxy
         {
             string code = (string)args[0];
             if (act != null) act(code);
+            return null;
         }
         return base.Invoke(methodName, args);
     }

@@ -52,7 +52,7 @@ namespace UnityEngine
     }
 
     /// <summary>A C# object the Java side calls back. The default Invoke calls the proxy's own
-    /// method of that name and argument count, or returns null when it has none.</summary>
+    /// method of that name and argument count, or throws, as Unity does, when it has none.</summary>
     public class AndroidJavaProxy
     {
         internal readonly string javaInterfaceName;
@@ -61,7 +61,8 @@ namespace UnityEngine
 
         public virtual AndroidJavaObject Invoke(string methodName, object[] args)
         {
-            if (methodName == "Invoke" || Java.FindMethod(GetType(), methodName, args ?? new object[0], false) == null) return null;
+            if (methodName == "Invoke") return null;
+            if (Java.FindMethod(GetType(), methodName, args ?? new object[0], false) == null) throw new Exception("No such proxy method: " + GetType() + "." + methodName);
             return Java.Convert<AndroidJavaObject>(Java.Invoke(GetType(), this, methodName, args));
         }
     }
