@@ -136,7 +136,6 @@ public class BossUIControl : MonoBehaviour
         // The boss is hidden by scaling to zero while the editor is open; FinishEdit sets it back
         // to 3.5.
         BossRole.localScale = new Vector3(0, 0, 0);
-        UIManager.instance.PlayOnButtonAudio();
     }
     public void FinishEdit(RoleModel.ImageGroup editResult)
     {

@@ -53,7 +53,6 @@ public class CompanyNameUIContorl : MonoBehaviour
         // isGameOver is cleared here, before the exit animation plays.
         GameManage.instance.isGameOver = false;
         this.GetComponent<Animation>().Play("UIOutAnim");
-        UIManager.instance.PlayOnButtonAudio();
     }
 
     public void DestroyThis()

@@ -511,9 +511,10 @@ public class GameManage : MonoBehaviour
         int Lv = 0;
         foreach (GameState state in GameStateList)
         {
-            if (GameStateClass[(int)state] > Lv)
+            if (GameStateClass[(int)state] >= Lv)
             {
                 m_GameState = state;
+                Lv = GameStateClass[(int)state];
             }
         }
         gameState = m_GameState;
@@ -806,9 +807,9 @@ public class GameManage : MonoBehaviour
             m_CompanyAssests.CompanyName = CompanyName;
             m_CompanyAssests.Assests = Assest;
             // A new company's Rank is stored as its zero-based position after CountCompanyRank
-            // inserts it.
+            // inserts it, and the entry it inserted there takes that Rank.
             m_CompanyAssests.Rank = CountCompanyRank(CompanyName, Assest);
-            CompanyAssestsList.Add(m_CompanyAssests);
+            CompanyAssestsList[m_CompanyAssests.Rank] = m_CompanyAssests;
         }
         SortCompanyList();
     }

@@ -34,7 +34,7 @@ public class GameOverUIControl : MonoBehaviour
             lastTime = gameTime;
         }
 
-        if (index >= 104 || index > Mathf.FloorToInt(gameM.weekCurr / QuestionModel.instance.gameDura * 104))
+        if (index >= 104 || index >= Mathf.FloorToInt(gameM.weekCurr / QuestionModel.instance.gameDura * 104))
         {
             transform.Find("blackPanel/histogramPanel").GetComponent<AudioSource>().Stop();
         }

@@ -112,7 +112,7 @@ public class OverUIControl : MonoBehaviour
         }
 
 
-        if (index >= Mathf.FloorToInt(GameManage.instance.WorldTime / 4))
+        if (index >= Mathf.FloorToInt(GameManage.instance.WorldTime / GameManage.instance.WorldTimeDura * 120))
         {
             transform.Find("back/histogramPanel").GetComponent<AudioSource>().Stop();
         }

@@ -507,9 +507,11 @@ public class PlatReportUIControl : MonoBehaviour
         if (SelfData.CurrSelfData.Morale > 0)
         {
             SetMorale(obj, 1, SelfData.CurrSelfData.Morale);
+            SetMorale(obj, 2, 0);
         }
         else if (SelfData.CurrSelfData.Morale < 0)
         {
+            SetMorale(obj, 1, 0);
             SetMorale(obj, 2, SelfData.CurrSelfData.Morale);
         }
         else
@@ -552,9 +554,11 @@ public class PlatReportUIControl : MonoBehaviour
         if (m_SelfData.CurrSelfData.Morale > 0)
         {
             SetMorale(obj, 1, m_SelfData.CurrSelfData.Morale);
+            SetMorale(obj, 2, 0);
         }
         else if (m_SelfData.CurrSelfData.Morale < 0)
         {
+            SetMorale(obj, 1, 0);
             SetMorale(obj, 2, m_SelfData.CurrSelfData.Morale);
         }
         else

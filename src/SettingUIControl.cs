@@ -34,7 +34,6 @@ public class SettingUIControl : MonoBehaviour {
     public void outAnim()
     {
         UIManager.instance.PlayOnButtonAudio();
-        GameObject.Find("uiManager").GetComponent<UIManager>().PlayOnButtonAudio();
         GetComponent<Animation>().Play("commonUIOutAnim");
     }
     public void Destorythis()

@@ -453,7 +453,7 @@ public class tacticModel : MonoBehaviour
         {
             // Only the callback is undone here; the ResultData stat change made in
             // changeTacticResult is not reversed here.
-            if (tacticCurr.Callback != "Null")
+            if (tacticCurr.Callback != "Null" && tacticCurr.Callback != "0")
             {
                 callback(tacticCurr.Callback, "re", tacticCurr.ResultData, tacticCurr.CBstring1, tacticCurr.CBstring2, tacticCurr.CBNum1, tacticCurr.CBNum2, tacticCurr.CBNum3, tacticCurr.CBNum4, tacticCurr.CBNum5);
             }

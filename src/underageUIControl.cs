@@ -20,7 +20,6 @@ public class UnderageUIControl : MonoBehaviour {
     {
         GameObject.Find("uiManager").GetComponent<UIManager>().PlayOnButtonAudio();
         GetComponent<Animation>().Play("UIOutAnim");
-        UIManager.instance.PlayOnButtonAudio();
     }
 
     public void OnOKButton()
