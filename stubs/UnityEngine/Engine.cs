@@ -70,9 +70,9 @@ namespace UnityStandIn
 
         static int Frames(float seconds) { return Math.Max(0, (int)Math.Ceiling(seconds * 30 - 1e-3)); }
 
-        /// <summary>One frame: pending Starts, Updates, coroutines, Invokes, animation events,
-        /// Destroys; then time advances by 1/30 s.</summary>
-        public static void Frame()
+        /// <summary>The Starts due before this frame's Updates (input is handled in the Update
+        /// phase, so a touch comes after them too).</summary>
+        public static void RunStarts()
         {
             var starts = pendingStart.ToArray();
             pendingStart.Clear();
@@ -86,6 +86,13 @@ namespace UnityStandIn
                 var result = Call(start, mb);
                 if (result is IEnumerator routine) StartCoroutine(mb, routine);
             }
+        }
+
+        /// <summary>One frame: pending Starts, Updates, coroutines, Invokes, animation events,
+        /// Destroys; then time advances by 1/30 s.</summary>
+        public static void Frame()
+        {
+            RunStarts();
 
             var updates = new List<MonoBehaviour>();
             foreach (var g in ActiveObjects())

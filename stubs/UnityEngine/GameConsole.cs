@@ -128,6 +128,7 @@ namespace UnityStandIn
 
         static void Click(string path, StringBuilder output)
         {
+            Engine.RunStarts();
             var g = path.Length == 0 ? null : Lookup(path);
             var button = g == null ? null : Find<Button>(g);
             if (button == null || button.onClick.ListenerCount == 0) { output.AppendLine("error: no button at " + path); return; }
@@ -140,6 +141,7 @@ namespace UnityStandIn
         /// names a control; the value is the rest (surrounding double quotes removed, so "" is empty).</summary>
         static void Set(string rest, StringBuilder output)
         {
+            Engine.RunStarts();
             GameObject g = null;
             Selectable control = null;
             string path = rest, value = null;

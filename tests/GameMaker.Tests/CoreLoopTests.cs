@@ -56,7 +56,7 @@ public class CoreLoopTests
         Assert.Contains(Gen + "QuestionUI/question  \"老板，公司该做一款新游戏了，开始吧？\"", card);
         float morale = QuestionModel.currentData[3];
 
-        Game.Run("click " + Gen + "helpPanel/back/CloseButton", "click " + Gen + "QuestionUI/ButtonRight/Button", "wait 1");
+        Game.Run("click " + Gen + "helpPanel/back/CloseButton", "click " + Gen + "QuestionUI/ButtonRight/Button", "wait 0.5");
 
         Assert.Equal(morale - 2, QuestionModel.currentData[3]);
         Assert.Equal(2, GameManage.instance.weekCurr);
@@ -64,6 +64,8 @@ public class CoreLoopTests
         string next = Game.Show();
         Assert.Contains(Gen + "QuestionUI/ButtonLeft/Button  [button]", next);
         Assert.DoesNotContain("开始吧？", next);
+        // The next card came in the last frame of the wait; it takes a touch at once.
+        Game.Run("click " + Gen + "QuestionUI/ButtonLeft/Button");
         Assert.Empty(Game.Errors());
     }
 
