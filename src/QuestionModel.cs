@@ -409,12 +409,12 @@ public class QuestionModel : MonoBehaviour
             result[i] = m_result[i];
         }
 
-        float formerData0 = currentData[0];
-        float formerData1 = currentData[1];
-        float formerData5 = currRank;
-        float formerData3 = currentData[3];
-        float formerData2 = currentData[2];
-        float formerData4 = currentData[7];
+        float dauStart = currentData[0];
+        float incomeStart = currentData[1];
+        float rankStart = currRank;
+        float moraleStart = currentData[3];
+        float bugStart = currentData[2];
+        float schStart = currentData[7];
         // Outside the operating stage, player changes are zeroed before any scaling. This stops
         // events from adding players to an unreleased or idle game.
         if (gameStage != Stage.Opera)
@@ -553,7 +553,7 @@ public class QuestionModel : MonoBehaviour
         dauSum += result[0] > 0f ? (result[0] * 4f) : 0f;
         incomeSum += result[1] > 0f ? (result[1] * 4f) : 0f;
         CapaSum = currentData[6];
-        uiManager.showTopData(formerData0, formerData1, formerData5, formerData3, formerData2, formerData4, currentData[0], currentData[1], currRank, currentData[3], currentData[2], currentData[7]);
+        uiManager.showTopData(dauStart, incomeStart, rankStart, moraleStart, bugStart, schStart, currentData[0], currentData[1], currRank, currentData[3], currentData[2], currentData[7]);
         if (currentData[1] <= -1000000f)
         {
             if (!UIManager.instance.isHaveMessage())
@@ -691,7 +691,7 @@ public class QuestionModel : MonoBehaviour
         // This converts the raw ranking score into a displayed position: 1500 - floor(sqrt(score /
         // 0.00138)), floored at 1. A score of 1000 gives sqrt(724637.7) ≈ 851, so the rank is 649.
         // A higher score gives a smaller, better rank.
-        float sqrRank = Mathf.Floor(Mathf.Sqrt(rankNum / 0.00138f)); ;
+        float sqrRank = Mathf.Floor(Mathf.Sqrt(rankNum / 0.00138f));
         sqrRank = 1500f - sqrRank;
         sqrRank = sqrRank < 1f ? 1f : sqrRank;
         return sqrRank;
@@ -796,7 +796,7 @@ public class QuestionModel : MonoBehaviour
                 // weeks, nine min/max pairs, profit range, forPara, text and role fields, then the
                 // two answers. Each answer has nine results, a callback, two strings and five
                 // numbers. A missing or unparsable cell throws an exception.
-                question.gameType = (GameType)System.Enum.Parse(typeof(GameType), rowTemp[i][1]); ;
+                question.gameType = (GameType)System.Enum.Parse(typeof(GameType), rowTemp[i][1]);
                 tempInt = 2;
                 question.eventType = (EventType)System.Enum.Parse(typeof(EventType), rowTemp[i][tempInt]);
                 tempInt += 1;
@@ -1246,7 +1246,7 @@ public class QuestionModel : MonoBehaviour
             changeWeight = changeWeight < 0f ? 0f : changeWeight;
             return changeWeight;
         }
-        else if (func == "hunter" && headhunter == true)
+        else if (func == "hunter" && headhunter)
         {
             return weight * 10f;
         }
@@ -1260,7 +1260,7 @@ public class QuestionModel : MonoBehaviour
                     week = item.week;
                 }
             }
-            return weight + (gameM.weekCurr - week) * (100);
+            return weight + (gameM.weekCurr - week) * 100;
         }
         else
             return weight;
@@ -1578,23 +1578,22 @@ public class QuestionModel : MonoBehaviour
         returnData.question = ReplaceStr(returnData.question, "%GameName", gameName);
         if (returnData.gameType == GameType.Inde)
         {
-            CalcIndeData("Ad", out float PlayerNum0, out float IncomeNum0);
-            CalcIndeData("One", out float PlayerNum1, out float IncomeNum1);
-            CalcIndeData("In", out float PlayerNum2, out float IncomeNum2);
-            returnData.question = ReplaceStr(returnData.question, "%AdPlayer", UIManager.instance.dataNormali(PlayerNum0, 1));
-            returnData.question = ReplaceStr(returnData.question, "%AdIncome", UIManager.instance.dataNormali(IncomeNum0, 1));
-            returnData.question = ReplaceStr(returnData.question, "%OnePlayer", UIManager.instance.dataNormali(PlayerNum1, 1));
-            returnData.question = ReplaceStr(returnData.question, "%OneIncome", UIManager.instance.dataNormali(IncomeNum1, 1));
-            returnData.question = ReplaceStr(returnData.question, "%InPlayer", UIManager.instance.dataNormali(PlayerNum2, 1));
-            returnData.question = ReplaceStr(returnData.question, "%InIncome", UIManager.instance.dataNormali(IncomeNum2, 1));
+            CalcIndeData("Ad", out float AdPlayerNum, out float AdIncomeNum);
+            CalcIndeData("One", out float OnePlayerNum, out float OneIncomeNum);
+            CalcIndeData("In", out float InPlayerNum, out float InIncomeNum);
+            returnData.question = ReplaceStr(returnData.question, "%AdPlayer", UIManager.instance.dataNormali(AdPlayerNum, 1));
+            returnData.question = ReplaceStr(returnData.question, "%AdIncome", UIManager.instance.dataNormali(AdIncomeNum, 1));
+            returnData.question = ReplaceStr(returnData.question, "%OnePlayer", UIManager.instance.dataNormali(OnePlayerNum, 1));
+            returnData.question = ReplaceStr(returnData.question, "%OneIncome", UIManager.instance.dataNormali(OneIncomeNum, 1));
+            returnData.question = ReplaceStr(returnData.question, "%InPlayer", UIManager.instance.dataNormali(InPlayerNum, 1));
+            returnData.question = ReplaceStr(returnData.question, "%InIncome", UIManager.instance.dataNormali(InIncomeNum, 1));
         }
         return returnData;
     }
 
     public string ReplaceStr(string m_String, string m_GoalStr, string m_RepStr)
     {
-        string returnStr = m_String.Replace(m_GoalStr, m_RepStr);
-        return returnStr;
+        return m_String.Replace(m_GoalStr, m_RepStr);
     }
 
     public void CalcIndeData(string BuyType, out float PlayerNum, out float IncomeNum)
@@ -1640,7 +1639,7 @@ public class QuestionModel : MonoBehaviour
                 isFind = true;
             }
         }
-        if (isFind == false)
+        if (!isFind)
         {
             tiggerType temp;
             temp.index = eventIndex;
@@ -1674,7 +1673,7 @@ public class QuestionModel : MonoBehaviour
         reportData[5] = lastRank;
         reportData[6] = currentData[2];
         reportData[7] = lastBug;
-        reportData[8] = currentData[3]; ;
+        reportData[8] = currentData[3];
 
         lastIncome = currentData[1];
         lastDAU = currentData[0];
@@ -1754,7 +1753,7 @@ public class QuestionModel : MonoBehaviour
                 break;
             }
         }
-        if (isFind == false)
+        if (!isFind)
         {
             tiggerType tempAdd = new tiggerType();
             tempAdd.index = GoalIndex;
@@ -1805,8 +1804,7 @@ public class QuestionModel : MonoBehaviour
     }
     public PlatDataSt GetLastPlatData(string m_PlatName)
     {
-        PlatDataSt tempPlatData = LastPlatList.Find(a => a.PlatName == m_PlatName);
-        return tempPlatData;
+        return LastPlatList.Find(a => a.PlatName == m_PlatName);
     }
     public SelfSaveData GetCurrSelfData()
     {
@@ -2304,8 +2302,7 @@ public class QuestionModel : MonoBehaviour
     }
     public void RaiseEmploy(EmploySt m_Employ)
     {
-        EmploySt tempEmploy = m_Employ;
-        PersonModel.PersonSt tempPerson = PersonModel.instance.GetPersonByIndex(tempEmploy.PersonIndex);
+        PersonModel.PersonSt tempPerson = PersonModel.instance.GetPersonByIndex(m_Employ.PersonIndex);
         tempPerson.Data[3] += 3000f;
         tempPerson.Data[1] += 20f;
         tempPerson.Data[1] = tempPerson.Data[1] <= PersonModel.instance.MoraleMax ? tempPerson.Data[1] : PersonModel.instance.MoraleMax;
@@ -2377,7 +2374,7 @@ public class QuestionModel : MonoBehaviour
         comment.Title = "玩家";
         comment.WeekMin = 0;
         comment.WeekMax = 200;
-        comment.stageLimit = QuestionModel.Stage.all;
+        comment.stageLimit = Stage.all;
         comment.profitMin = -1000000000000f;
         comment.profitMax = -1;
         comment.Image = (int)tempCBNum2;
@@ -2390,48 +2387,47 @@ public class QuestionModel : MonoBehaviour
     }
     public void salary()
     {
-        float tempData = currentData[(int)projectData.cost];
-        changeOneData("self", tempData * tempCBNum1, 8, false);
+        changeOneData("self", currentData[(int)projectData.cost] * tempCBNum1, 8, false);
     }
     //设置游戏参数
     public void report()
     {//报表收入，所有的数值考虑不同的平台
         // The platform base is DNUStand × 24 players, and income is ARPUStand × players × 12. The
         // named platform then multiplies each of them.
-        float tempData0 = DNUStand * 12 * 2;
-        float tempData1 = ARPUStand * tempData0 * 12;
+        float tempPlayer = DNUStand * 12 * 2;
+        float tempIncome = ARPUStand * tempPlayer * 12;
         int bugPara = -15;
         switch (tempCBStr1)
         {
             case "hardcore":
-                tempData0 = tempData0 * 3;
-                tempData1 = tempData1 * 3;
+                tempPlayer = tempPlayer * 3;
+                tempIncome = tempIncome * 3;
                 bugPara = (int)(bugPara * 2.5);
                 break;
             case "tenge":
-                tempData0 = tempData0 * 5;
-                tempData1 = tempData1 * 5;
-                bugPara = (int)(bugPara * 3);
+                tempPlayer = tempPlayer * 5;
+                tempIncome = tempIncome * 5;
+                bugPara = bugPara * 3;
                 break;
             case "10s":
-                tempData0 = tempData0 * 3;
-                tempData1 = tempData1 * 4;
+                tempPlayer = tempPlayer * 3;
+                tempIncome = tempIncome * 4;
                 bugPara = (int)(bugPara * 2.5);
                 break;
             case "2333":
-                tempData0 = tempData0 * 1;
-                tempData1 = tempData1 * 1;
-                bugPara = (int)(bugPara * 1);
+                tempPlayer = tempPlayer * 1;
+                tempIncome = tempIncome * 1;
+                bugPara = bugPara * 1;
                 break;
             case "HY":
-                tempData0 = tempData0 * 2;
-                tempData1 = tempData1 * 3;
-                bugPara = (int)(bugPara * 5);
+                tempPlayer = tempPlayer * 2;
+                tempIncome = tempIncome * 3;
+                bugPara = bugPara * 5;
                 break;
             case "self":
-                tempData0 = tempData0 * 1;
-                tempData1 = tempData1 * 1;
-                bugPara = (int)(bugPara * 1);
+                tempPlayer = tempPlayer * 1;
+                tempIncome = tempIncome * 1;
+                bugPara = bugPara * 1;
                 break;
         }
         // Balance shifts players up and income down by balance/300. Rank adds (score + 1000)/3000
@@ -2439,20 +2435,20 @@ public class QuestionModel : MonoBehaviour
         // income.
         float incomeChange = currentData[(int)projectData.balance] / 300f;
         float rankChange = (currentData[(int)projectData.ranking] + 1000f) / 3000f - 0.6f;
-        tempData0 = tempData0 * (1 + incomeChange);
-        tempData0 = tempData0 * (1 + rankChange);
-        tempData1 = tempData1 * (1 - incomeChange);
+        tempPlayer = tempPlayer * (1 + incomeChange);
+        tempPlayer = tempPlayer * (1 + rankChange);
+        tempIncome = tempIncome * (1 - incomeChange);
 
-        changeOneData(tempCBStr1, tempData0, 0, false);
-        changeOneData(tempCBStr1, tempData1, 1, false);
+        changeOneData(tempCBStr1, tempPlayer, 0, false);
+        changeOneData(tempCBStr1, tempIncome, 1, false);
     }
     public void GetCat()
     {
-        base.GetComponent<BossModel>().isHaveCat = true;
+        GetComponent<BossModel>().isHaveCat = true;
     }
     public void DiscardCat()
     {//丢弃布丁
-        base.GetComponent<BossModel>().isHaveCat = false;
+        GetComponent<BossModel>().isHaveCat = false;
     }
     public void GetItem()
     {
@@ -2650,10 +2646,10 @@ public class QuestionModel : MonoBehaviour
     {//最大时长  每次增加一年
         // tempCBNum1 is a count of whole years, and its fraction is dropped. gameDura is always
         // recomputed from GameMaxYear at 52 weeks per year.
-        int tempType = GameMaxYear + Mathf.FloorToInt(tempCBNum1);
+        int tempMaxYear = GameMaxYear + Mathf.FloorToInt(tempCBNum1);
         for (int i = 0; i < dauEveryWeek.Length; i++)
         {
-            float tempDauIndex = ((float)i / (float)GameMaxYear) * tempType;
+            float tempDauIndex = ((float)i / GameMaxYear) * tempMaxYear;
             if (tempDauIndex > dauEveryWeek.Length - 1)
             {
                 dauEveryWeek[i] = 0f;
@@ -2667,7 +2663,7 @@ public class QuestionModel : MonoBehaviour
                 dauEveryWeek[i] = dauEveryWeek[Mathf.FloorToInt(tempDauIndex)] * (1f - tempDauScale) + dauEveryWeek[Mathf.CeilToInt(tempDauIndex)] * tempDauScale;
             }
         }
-        GameMaxYear = tempType;
+        GameMaxYear = tempMaxYear;
         gameDura = GameMaxYear * 52;
     }
     /// <summary>

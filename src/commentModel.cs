@@ -73,14 +73,13 @@ public class commentModel : MonoBehaviour {
         {
             Debug.Log("CommentBank file open failed");
         }
-        string str = binAsset.text;
-        string[] s = str.Split(new string[1] { "\r\n" }, System.StringSplitOptions.None);
+        string[] lines = binAsset.text.Split(new string[] { "\r\n" }, System.StringSplitOptions.None);
         // One struct is reused per row. LimitData and paraPreQuestion are reallocated each time,
         // so added rows do not share them.
         commentSt tmpData = new commentSt();
-        for (int i = 0; i < s.Length; i++)
+        for (int i = 0; i < lines.Length; i++)
         {
-            commentData.Add(s[i].Split(','));
+            commentData.Add(lines[i].Split(','));
         }
         // The first two rows are headers. Rows without an integer first cell are skipped.
         for (int i = 2; i < commentData.Count; i++)
@@ -139,10 +138,10 @@ public class commentModel : MonoBehaviour {
     //Check condition and insert comment into list
     public void insertSysComment()
     {
-        foreach (commentModel.commentSt tmpComment in commentBank)
+        foreach (commentSt tmpComment in commentBank)
         {
             bool isRandomSucc = true;
-            // A type of All matches any game type.
+            // A type of common matches any game type.
             if (tmpComment.type != QuestionModel.GameType.common && tmpComment.type != questionM.gameType) continue;
             //week
             if (tmpComment.WeekMax == -1)
@@ -191,13 +190,13 @@ public class commentModel : MonoBehaviour {
             // entry counts until week 7, since the comparison is strict.
             if (tmpComment.paraPreQuestion.Count > 0)
             {
-                foreach (QuestionModel.tiggerType tmpQD1 in tmpComment.paraPreQuestion)
+                foreach (QuestionModel.tiggerType preTigger in tmpComment.paraPreQuestion)
                 {
                     if (questionM.isProjectTigger.Count > 0){
-                        foreach (QuestionModel.tiggerType tmpQD2 in questionM.isProjectTigger)
+                        foreach (QuestionModel.tiggerType firedTigger in questionM.isProjectTigger)
                         {
-                            if (tmpQD1.index == tmpQD2.index){
-                                if (tmpQD1.week == -1 || tmpQD1.week + tmpQD2.week > gameM.weekCurr )
+                            if (preTigger.index == firedTigger.index){
+                                if (preTigger.week == -1 || preTigger.week + firedTigger.week > gameM.weekCurr )
                                 {
                                     isReady = true;
                                     break;
@@ -218,9 +217,9 @@ public class commentModel : MonoBehaviour {
         }
     }
 
-    public commentModel.commentSt standardComment(commentModel.commentSt m_comment)
+    public commentSt standardComment(commentSt m_comment)
     {
-        commentModel.commentSt tmpData = m_comment;
+        commentSt tmpData = m_comment;
         PersonModel.PersonSt tmpEmploy;
         // The Name column holds a role key. A staff member of that role supplies the name and
         // image, and the title becomes the role label. When findEmploy reports the name "Null", a

@@ -134,7 +134,7 @@ public class tacticModel : MonoBehaviour
         // Rows are split on CRLF only, so a table saved with LF line endings loads as one row and
         // no cards appear.
         string[] fileData = m_txt.text.Split(new string[] { "\r\n" }, System.StringSplitOptions.None);
-        tacticSt tempQuestion = new tacticSt();
+        tacticSt tempTactic = new tacticSt();
         //逐行读取数据
         for (int i = 0; i < fileData.Length; i++)
         {
@@ -148,77 +148,77 @@ public class tacticModel : MonoBehaviour
             int index = 0;
             if (int.TryParse(fileDataList[i][0], out index))
             {
-                tempQuestion.Index = index;
-                tempQuestion.Weight = float.Parse(fileDataList[i][1], CultureInfo.InvariantCulture);
-                tempQuestion.WeightFunc = fileDataList[i][2];
-                tempQuestion.WeightFuncPara = float.Parse(fileDataList[i][3], CultureInfo.InvariantCulture);
-                tempQuestion.Type = (QuestionModel.GameType)System.Enum.Parse(typeof(QuestionModel.GameType), fileDataList[i][4]);
-                tempQuestion.Title = fileDataList[i][5];
-                tempQuestion.Information = fileDataList[i][6];
-                tempQuestion.WeekMin = float.Parse(fileDataList[i][7], CultureInfo.InvariantCulture);
-                tempQuestion.WeekMax = float.Parse(fileDataList[i][8], CultureInfo.InvariantCulture);
-                tempQuestion.StageLimit = (QuestionModel.Stage)System.Enum.Parse(typeof(QuestionModel.Stage), fileDataList[i][9]);
-                tempQuestion.LimitData = new float[QuestionModel.dataCount, 2];
+                tempTactic.Index = index;
+                tempTactic.Weight = float.Parse(fileDataList[i][1], CultureInfo.InvariantCulture);
+                tempTactic.WeightFunc = fileDataList[i][2];
+                tempTactic.WeightFuncPara = float.Parse(fileDataList[i][3], CultureInfo.InvariantCulture);
+                tempTactic.Type = (QuestionModel.GameType)System.Enum.Parse(typeof(QuestionModel.GameType), fileDataList[i][4]);
+                tempTactic.Title = fileDataList[i][5];
+                tempTactic.Information = fileDataList[i][6];
+                tempTactic.WeekMin = float.Parse(fileDataList[i][7], CultureInfo.InvariantCulture);
+                tempTactic.WeekMax = float.Parse(fileDataList[i][8], CultureInfo.InvariantCulture);
+                tempTactic.StageLimit = (QuestionModel.Stage)System.Enum.Parse(typeof(QuestionModel.Stage), fileDataList[i][9]);
+                tempTactic.LimitData = new float[QuestionModel.dataCount, 2];
 
-                // From here on the column cursor depends on dataCount: with dataCount 4, limits
-                // fill columns 10-17, profit 18-19 and results 20-23.
+                // From here on the column cursor depends on dataCount: with dataCount 9, limits
+                // fill columns 10-27, profit 28-29 and results 30-38.
                 index = 10;//变为转移光标量
 
                 //导量限制，包括研发进度（已完成） 和营销量（预期市场规模），都是一个和 负一 的对比
                 for (int j = 0; j < QuestionModel.dataCount; j++)
                 {
-                    tempQuestion.LimitData[j, 0] = float.Parse(fileDataList[i][index], CultureInfo.InvariantCulture);
-                    tempQuestion.LimitData[j, 1] = float.Parse(fileDataList[i][index + 1], CultureInfo.InvariantCulture);
+                    tempTactic.LimitData[j, 0] = float.Parse(fileDataList[i][index], CultureInfo.InvariantCulture);
+                    tempTactic.LimitData[j, 1] = float.Parse(fileDataList[i][index + 1], CultureInfo.InvariantCulture);
                     index += 2;
                 }
 
-                tempQuestion.profitMin = float.Parse(fileDataList[i][index], CultureInfo.InvariantCulture);
-                tempQuestion.profitMax = float.Parse(fileDataList[i][index + 1], CultureInfo.InvariantCulture);
+                tempTactic.profitMin = float.Parse(fileDataList[i][index], CultureInfo.InvariantCulture);
+                tempTactic.profitMax = float.Parse(fileDataList[i][index + 1], CultureInfo.InvariantCulture);
                 index += 2;
 
                 //结果导量
-                tempQuestion.ResultData = new float[QuestionModel.dataCount];
+                tempTactic.ResultData = new float[QuestionModel.dataCount];
                 for (int j = 0; j < QuestionModel.dataCount; j++)
                 {
-                    tempQuestion.ResultData[j] = float.Parse(fileDataList[i][index], CultureInfo.InvariantCulture);
+                    tempTactic.ResultData[j] = float.Parse(fileDataList[i][index], CultureInfo.InvariantCulture);
                     index++;
                 }
-                tempQuestion.Callback = fileDataList[i][index];//返回函数
-                tempQuestion.CBstring1 = fileDataList[i][index + 1];
-                tempQuestion.CBstring2 = fileDataList[i][index + 2];
+                tempTactic.Callback = fileDataList[i][index];//返回函数
+                tempTactic.CBstring1 = fileDataList[i][index + 1];
+                tempTactic.CBstring2 = fileDataList[i][index + 2];
                 // The five CB numbers are parsed as integers, so a decimal value in the table
                 // throws instead of loading.
-                tempQuestion.CBNum1 = int.Parse(fileDataList[i][index + 3]);
-                tempQuestion.CBNum2 = int.Parse(fileDataList[i][index + 4]);
-                tempQuestion.CBNum3 = int.Parse(fileDataList[i][index + 5]);
-                tempQuestion.CBNum4 = int.Parse(fileDataList[i][index + 6]);
-                tempQuestion.CBNum5 = int.Parse(fileDataList[i][index + 7]);
+                tempTactic.CBNum1 = int.Parse(fileDataList[i][index + 3]);
+                tempTactic.CBNum2 = int.Parse(fileDataList[i][index + 4]);
+                tempTactic.CBNum3 = int.Parse(fileDataList[i][index + 5]);
+                tempTactic.CBNum4 = int.Parse(fileDataList[i][index + 6]);
+                tempTactic.CBNum5 = int.Parse(fileDataList[i][index + 7]);
 
                 // The cursor skips eight callback columns plus the count column, and index - 1
                 // then reads that count of prerequisite pairs.
                 index += 9;
-                tempQuestion.paraPreQuestion = new List<QuestionModel.tiggerType>();
-                int buqueShuzu = 0;
-                if (int.TryParse(fileDataList[i][index - 1], out buqueShuzu))
+                tempTactic.paraPreQuestion = new List<QuestionModel.tiggerType>();
+                int paraPreQuestionCount = 0;
+                if (int.TryParse(fileDataList[i][index - 1], out paraPreQuestionCount))
                 {
-                    for (int j = 0; j < buqueShuzu; j++)
+                    for (int j = 0; j < paraPreQuestionCount; j++)
                     {
                         if (isdebug)
                         {
-                            Debug.Log("QuestionCount:" + buqueShuzu + "  index:" + index);
+                            Debug.Log("QuestionCount:" + paraPreQuestionCount + "  index:" + index);
 
                         }
                         // Each prerequisite uses two cells, an event index and a week window, so a
                         // count of 2 reads four more columns.
-                        tempQuestion.paraPreQuestion.Add(new QuestionModel.tiggerType { index = int.Parse(fileDataList[i][index]), week = int.Parse(fileDataList[i][index + 1]) });
+                        tempTactic.paraPreQuestion.Add(new QuestionModel.tiggerType { index = int.Parse(fileDataList[i][index]), week = int.Parse(fileDataList[i][index + 1]) });
                         index += 2;
                     }
                 }
                 if (isdebug)
                 {
-                    Debug.Log("index:" + tempQuestion.Index);
+                    Debug.Log("index:" + tempTactic.Index);
                 }
-                tacticBank.Add(tempQuestion);
+                tacticBank.Add(tempTactic);
             }
         }
         if (isdebug)
@@ -361,7 +361,7 @@ public class tacticModel : MonoBehaviour
                     }
                     //之前的问题
 
-                    bool saveed = false;
+                    bool isReady = false;
                     if (t.paraPreQuestion.Count > 0)
                     {
                         foreach (QuestionModel.tiggerType ptigger in t.paraPreQuestion)
@@ -378,18 +378,18 @@ public class tacticModel : MonoBehaviour
                                         // week 5 stays valid until week 7.
                                         if (ptigger.week == -1 || ptigger.week + qtigger.week > gameM.weekCurr)
                                         {
-                                            saveed = true;
+                                            isReady = true;
                                             break;
                                         }
                                     }
                                 }
                             }
-                            if (saveed)
+                            if (isReady)
                             {
                                 break;
                             }
                         }
-                        if (!saveed)
+                        if (!isReady)
                         {
                             isLimit = false;
                         }
@@ -556,7 +556,7 @@ public class tacticModel : MonoBehaviour
 
     public void CapaUp()
     {
-        int num = (int)tempCBNum1;
+        int addCapaSum = (int)tempCBNum1;
         int nowUp = 0;
         for (int i = 0; i < QuestionModel.instance.employList.Count; i++)
         {
@@ -572,7 +572,7 @@ public class tacticModel : MonoBehaviour
                      PersonModel.instance.ChangePersonData(tempPerson);
                 }
             }
-            if (nowUp >= num)
+            if (nowUp >= addCapaSum)
             {
                 break;
             }
