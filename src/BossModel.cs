@@ -230,15 +230,15 @@ public class BossModel : MonoBehaviour
                     itemcheck[ItemImageList[i]]++;
                 }
             }
-            bool flag = true;
+            bool noDuplicate = true;
             for (int i = 0; i < itemcheck.Length; i++)
             {
                 if (itemcheck[i] > 1)
                 {
-                    flag = false;
+                    noDuplicate = false;
                 }
             }
-            return flag;
+            return noDuplicate;
         }
     }
 
@@ -397,10 +397,10 @@ public class BossModel : MonoBehaviour
         // The first two CSV rows are headers. Rows whose first cell is not an integer are skipped.
         for(int l=2; l<CsvList.Count; l++)
         {
-            int n;
-            if (int.TryParse(CsvList[l][0], out n))
+            int index;
+            if (int.TryParse(CsvList[l][0], out index))
             {
-                ss.index = n;
+                ss.index = index;
                 ss.text = CsvList[l][1];
                 if (isCheck_func)
                     Debug.Log("SpecialIndex: " + ss.index +"   "+ ss.text);
@@ -505,7 +505,7 @@ public class BossModel : MonoBehaviour
                 {
                     // Each title pays its reward and shows its popup only the first time. A title
                     // can match several events in limitEvent.
-                    if (SpecialGetList[sp.index] == false)
+                    if (!SpecialGetList[sp.index])
                     {
                         SpecialGetList[sp.index] = true;
                         AddGoldCoin(sp.reward);
@@ -625,8 +625,7 @@ public class BossModel : MonoBehaviour
         {
             if (CollectList[i].Path.Equals(m_Path))
             {
-                var cols = new CollectorSt();
-                cols = CollectList[i];
+                var cols = CollectList[i];
                 cols.isCollect = true;
                 CollectList[i] = cols;
                 break;
@@ -642,8 +641,7 @@ public class BossModel : MonoBehaviour
         {
             if (CollectList[i].Path.Equals(m_Path))
             {
-                var cols = new CollectorSt();
-                cols = CollectList[i];
+                var cols = CollectList[i];
                 cols.isCollect = true;
                 CollectList[i] = cols;
                 break;
@@ -657,18 +655,18 @@ public class BossModel : MonoBehaviour
     }
     public bool isCol(string m_Path)
     {
-        bool flag = false;
+        bool isCollected = false;
         foreach (var col in CollectList)
         {
             if (col.Path.Equals(m_Path))
             {
                 if (col.isCollect)
                 {
-                    flag = true;
+                    isCollected = true;
                 }
                 break;
             }
         }
-        return flag;
+        return isCollected;
     }
 }

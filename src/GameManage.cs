@@ -28,7 +28,7 @@ public class GameManage : MonoBehaviour
     public int GameYearStart = 2018;
     public static int MaxYear = 15;
     public float WorldTime;
-    public float WorldTimeDura = (float)MaxYear * 12 * 4;
+    public float WorldTimeDura = MaxYear * 12 * 4;
 
     public bool isProjectOver;
     public bool isGameOver;//是否在时间到了后还是结束游戏
@@ -157,15 +157,14 @@ public class GameManage : MonoBehaviour
         // MaxYear is static and WorldTimeDura is derived from it, so both are reset together for
         // each new game.
         MaxYear = 15;
-        WorldTimeDura = (float)MaxYear * 12 * 4;
+        WorldTimeDura = MaxYear * 12 * 4;
         for (int i = 0; i < PersonModel.instance.PersonBank.Count; i++)
         {
             // Only the first person with index 22 gets image 51, then the data is saved right
             // away.
             if (PersonModel.instance.PersonBank[i].index == 22)
             {
-                PersonModel.PersonSt person;
-                person = PersonModel.instance.PersonBank[i];
+                PersonModel.PersonSt person = PersonModel.instance.PersonBank[i];
                 person.image = 51;
                 PersonModel.instance.PersonBank[i] = person;
                 SaveDataModel.SaveData();
@@ -197,7 +196,7 @@ public class GameManage : MonoBehaviour
         monthStart = monthCurr;
 
         QuestionModel.instance.GameStartAsses = QuestionModel.instance.CompanyAssets;
-        // There are 104 slots, matching the clamp on index2 in weekAdd.
+        // There are 104 slots, matching the clamp on dauIndex in weekAdd.
         QuestionModel.instance.dauEveryWeek = new float[104];
         QuestionModel.instance.ClearProjectData();
 
@@ -257,15 +256,15 @@ public class GameManage : MonoBehaviour
     {
     }
 
-    public void weekAdd(float num)
+    public void weekAdd(float addWeek)
     {//偷懒的mod计算
         // The whole-week count is taken before weekCurr grows, so the loop below runs once per
         // whole week crossed. From 2.5, adding 1 gives 3.5 and one new question; adding 2 gives
         // 4.5 and two. Each of these also writes a save.
-        int num2 = Mathf.FloorToInt(GetProjectWeek());
-        weekCurr += num;
-        WorldTime += num;
-        weekForMonth += num;
+        int weekBefore = Mathf.FloorToInt(GetProjectWeek());
+        weekCurr += addWeek;
+        WorldTime += addWeek;
+        weekForMonth += addWeek;
         // A month is four weeks. weekForMonth is reset to 1 rather than carrying the remainder, so
         // one large step moves the calendar by at most one month.
         if (weekForMonth > 4)
@@ -279,9 +278,9 @@ public class GameManage : MonoBehaviour
             }
         }
         uiManager.showFootData(yearCurr, monthCurr, weekCurr);
-        if (Mathf.FloorToInt(weekCurr) > num2)
+        if (Mathf.FloorToInt(weekCurr) > weekBefore)
         {
-            for (int i = 0; i < Mathf.FloorToInt(weekCurr) - num2; i++)
+            for (int i = 0; i < Mathf.FloorToInt(weekCurr) - weekBefore; i++)
             {
                 questionM.AddNewQuestion();
                 SaveDataModel.SaveData();
@@ -434,10 +433,10 @@ public class GameManage : MonoBehaviour
             // The project's weeks are spread over the 104 entries of dauEveryWeek. With gameDura
             // 208, each entry covers 2 weeks and stores the value of currentData[0] from the last
             // week written. The index is clamped to 0..103.
-            int index2 = Mathf.FloorToInt((QuestionModel.instance.GameWeek - 1) / (QuestionModel.instance.gameDura / 104f));
-            index2 = index2 > 103 ? 103 : index2;
-            index2 = index2 < 0 ? 0 : index2;//爆store或者退出游戏才会出现负数次数的情况
-            QuestionModel.instance.dauEveryWeek[index2] = QuestionModel.currentData[0];
+            int dauIndex = Mathf.FloorToInt((QuestionModel.instance.GameWeek - 1) / (QuestionModel.instance.gameDura / 104f));
+            dauIndex = dauIndex > 103 ? 103 : dauIndex;
+            dauIndex = dauIndex < 0 ? 0 : dauIndex;//爆store或者退出游戏才会出现负数次数的情况
+            QuestionModel.instance.dauEveryWeek[dauIndex] = QuestionModel.currentData[0];
             // The project end only offers the follow-up profit dialog. It does not touch world
             // time, and it stops this week's report step.
             if (QuestionModel.instance.GameWeek >= QuestionModel.instance.gameDura)
@@ -454,7 +453,7 @@ public class GameManage : MonoBehaviour
         {
             return;
         }//其他阶段重置状态时开始报表显示
-        weekForReport += num;
+        weekForReport += addWeek;
         // A report opens every reportUnit (12) weeks. The counter starts at 1 and resets to 1, so
         // a report fires when it passes 12, and rival assets shift once per report.
         if (weekForReport > reportUnit)//显示新版报表
@@ -539,9 +538,9 @@ public class GameManage : MonoBehaviour
     public void returnGameState()
     {
         // This swaps the two states, so calling it twice returns to where it started.
-        GameState g0 = gameState;
+        GameState oldGameState = gameState;
         gameState = lastGameState;
-        lastGameState = g0;
+        lastGameState = oldGameState;
     }
 
     public void restartGame()
@@ -914,8 +913,8 @@ public class GameManage : MonoBehaviour
                 {
                     // Without an event, a rival drifts by a random -1.2% to +1.5% of its assets.
                     // For example, 1,000,000 at +1.5 gains 15,000.
-                    float num = UnityEngine.Random.Range(-1.2f, 1.5f);
-                    float m_num = CompanyAssestsList[i].Assests * num / 100;
+                    float assRatio = UnityEngine.Random.Range(-1.2f, 1.5f);
+                    float m_num = CompanyAssestsList[i].Assests * assRatio / 100;
                     m_num = m_num > 100000000 ? 100000000 : m_num;
                     AddCompanyAssest(CompanyAssestsList[i].CompanyName, m_num);
                 }

@@ -10,7 +10,7 @@ public class RoleModel : MonoBehaviour
     /// The highest collected index of each part, in RoleImage order. BossModel overwrites it from
     /// the collect table; until then every part has only its empty image.
     /// </summary>
-    public static int[] ImagesMax = new int[7];
+    public static int[] ImagesMax = new int[ImageNum];
     private string RoleBankDataPath = "Config/RoleBank";
 
     /// <summary>

@@ -282,10 +282,6 @@ public class SpecialEventModel : MonoBehaviour
         WorldEventsModel.WorldEventsSt tReturn = new WorldEventsModel.WorldEventsSt();
 
 
-        int _index = m_SE.Index;
-
-        int PersonIndex = m_PersonIndex;
-
         string Plat = "ave";
 
 
@@ -302,8 +298,8 @@ public class SpecialEventModel : MonoBehaviour
 
         tReturn = new WorldEventsModel.WorldEventsSt
         {
-            index = _index,
-            PersonIndex = PersonIndex,
+            index = m_SE.Index,
+            PersonIndex = m_PersonIndex,
             Plat = Plat,
 
             LimitgameStage = m_SE.LimitStage,

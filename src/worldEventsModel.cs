@@ -83,16 +83,15 @@ public class WorldEventsModel : MonoBehaviour {
         {
             Debug.Log("QuestionBank file open failed");
         }
-        string str = binAsset.text;
         // Rows are split on "\r\n" only, so a file with bare "\n" line endings is read as a single
         // row.
-        string[] s = str.Split(new string[1] { "\r\n" }, System.StringSplitOptions.None);
+        string[] linesData = binAsset.text.Split(new string[1] { "\r\n" }, System.StringSplitOptions.None);
         // One struct is reused for every row. Each field is reassigned, and arrays and lists are
         // newly allocated per row, so every Add stores an independent copy.
         WorldEventsSt tmpData = new WorldEventsSt();
-        for (int i = 0; i < s.Length; i++)
+        for (int i = 0; i < linesData.Length; i++)
         {
-            WorldEventsData.Add(s[i].Split(','));
+            WorldEventsData.Add(linesData[i].Split(','));
         }
         // The first two rows are headers. Any row whose first cell is not an integer, such as a
         // blank trailing line, is skipped.
@@ -105,26 +104,26 @@ public class WorldEventsModel : MonoBehaviour {
                 continue;
             }
             tmpData.index = index;
-            // Cells are read through the running offset num, so inserting a column shifts every
+            // Cells are read through the running offset column, so inserting a column shifts every
             // later one. An unparsable cell throws, and no further rows are loaded.
-            int num = 1;
-            tmpData.PersonIndex = int.Parse(WorldEventsData[i][num]); num++;
-            tmpData.Weight = float.Parse(WorldEventsData[i][num], CultureInfo.InvariantCulture); num++;
-            tmpData.Plat = WorldEventsData[i][num]; num++;
-            tmpData.AddWeek = float.Parse(WorldEventsData[i][num], CultureInfo.InvariantCulture); num++;
-            tmpData.WorldTimeMin = int.Parse(WorldEventsData[i][num]); tmpData.WorldTimeMax = int.Parse(WorldEventsData[i][num+1]); num += 2;
-            tmpData.ProjectWeekMin = int.Parse(WorldEventsData[i][num]); tmpData.ProjectWeekMax = int.Parse(WorldEventsData[i][num + 1]); num += 2;
-            tmpData.LimitgameStage = (QuestionModel.Stage)System.Enum.Parse(typeof(QuestionModel.Stage), WorldEventsData[i][num]); num++;
-            tmpData.LimitScence = (GameManage.GameState)System.Enum.Parse(typeof(GameManage.GameState), WorldEventsData[i][num]); num ++;
+            int column = 1;
+            tmpData.PersonIndex = int.Parse(WorldEventsData[i][column]); column++;
+            tmpData.Weight = float.Parse(WorldEventsData[i][column], CultureInfo.InvariantCulture); column++;
+            tmpData.Plat = WorldEventsData[i][column]; column++;
+            tmpData.AddWeek = float.Parse(WorldEventsData[i][column], CultureInfo.InvariantCulture); column++;
+            tmpData.WorldTimeMin = int.Parse(WorldEventsData[i][column]); tmpData.WorldTimeMax = int.Parse(WorldEventsData[i][column+1]); column += 2;
+            tmpData.ProjectWeekMin = int.Parse(WorldEventsData[i][column]); tmpData.ProjectWeekMax = int.Parse(WorldEventsData[i][column + 1]); column += 2;
+            tmpData.LimitgameStage = (QuestionModel.Stage)System.Enum.Parse(typeof(QuestionModel.Stage), WorldEventsData[i][column]); column++;
+            tmpData.LimitScence = (GameManage.GameState)System.Enum.Parse(typeof(GameManage.GameState), WorldEventsData[i][column]); column ++;
             // Person data
             tmpData.LimitPersonData = new float[PersonModel.PersonDataCount, 2];
             // Each person stat takes two cells, min then max, so this block spans 2 *
             // PersonModel.PersonDataCount columns.
             for (int x = 0; x < PersonModel.PersonDataCount; x++)
             {
-                tmpData.LimitPersonData[x, 0] = float.Parse(WorldEventsData[i][num], CultureInfo.InvariantCulture);
-                tmpData.LimitPersonData[x, 1] = float.Parse(WorldEventsData[i][num + 1], CultureInfo.InvariantCulture);
-                num += 2;
+                tmpData.LimitPersonData[x, 0] = float.Parse(WorldEventsData[i][column], CultureInfo.InvariantCulture);
+                tmpData.LimitPersonData[x, 1] = float.Parse(WorldEventsData[i][column + 1], CultureInfo.InvariantCulture);
+                column += 2;
             }
             // project data
             tmpData.LimitProjectData = new float[QuestionModel.dataCount, 2];
@@ -132,94 +131,94 @@ public class WorldEventsModel : MonoBehaviour {
             // block.
             for (int x = 0; x < QuestionModel.dataCount; x++)
             {
-                tmpData.LimitProjectData[x, 0] = float.Parse(WorldEventsData[i][num], CultureInfo.InvariantCulture);
-                tmpData.LimitProjectData[x, 1] = float.Parse(WorldEventsData[i][num + 1], CultureInfo.InvariantCulture);
-                num += 2;
+                tmpData.LimitProjectData[x, 0] = float.Parse(WorldEventsData[i][column], CultureInfo.InvariantCulture);
+                tmpData.LimitProjectData[x, 1] = float.Parse(WorldEventsData[i][column + 1], CultureInfo.InvariantCulture);
+                column += 2;
             }
-            tmpData.CompanyAssestMin = float.Parse(WorldEventsData[i][num], CultureInfo.InvariantCulture); tmpData.CompanyAssestMax = float.Parse(WorldEventsData[i][num + 1], CultureInfo.InvariantCulture); num +=2;
-            tmpData.profitMin = float.Parse(WorldEventsData[i][num], CultureInfo.InvariantCulture); tmpData.profitMax = float.Parse(WorldEventsData[i][num + 1], CultureInfo.InvariantCulture); num+=2;
+            tmpData.CompanyAssestMin = float.Parse(WorldEventsData[i][column], CultureInfo.InvariantCulture); tmpData.CompanyAssestMax = float.Parse(WorldEventsData[i][column + 1], CultureInfo.InvariantCulture); column +=2;
+            tmpData.profitMin = float.Parse(WorldEventsData[i][column], CultureInfo.InvariantCulture); tmpData.profitMax = float.Parse(WorldEventsData[i][column + 1], CultureInfo.InvariantCulture); column+=2;
             // bool.Parse accepts only "true" or "false", ignoring case.
-            tmpData.forPara = bool.Parse(WorldEventsData[i][num]); num++;
+            tmpData.forPara = bool.Parse(WorldEventsData[i][column]); column++;
 
-            tmpData.Dialog = WorldEventsData[i][num]; num++;
+            tmpData.Dialog = WorldEventsData[i][column]; column++;
 
-            tmpData.Ans1 = WorldEventsData[i][num]; num++;
+            tmpData.Ans1 = WorldEventsData[i][column]; column++;
             // Person para answer 1
             tmpData.ResPersonDataAns1 = new float[PersonModel.PersonDataCount];
             for (int x = 0; x < PersonModel.PersonDataCount; x++)
             {
-                tmpData.ResPersonDataAns1[x] = float.Parse(WorldEventsData[i][num], CultureInfo.InvariantCulture);
-                num++;
+                tmpData.ResPersonDataAns1[x] = float.Parse(WorldEventsData[i][column], CultureInfo.InvariantCulture);
+                column++;
             }
 
             tmpData.ResProjectDataAns1 = new float[QuestionModel.dataCount];
             for (int x = 0; x < QuestionModel.dataCount; x++)
             {
-                tmpData.ResProjectDataAns1[x] = float.Parse(WorldEventsData[i][num], CultureInfo.InvariantCulture);
-                num++;
+                tmpData.ResProjectDataAns1[x] = float.Parse(WorldEventsData[i][column], CultureInfo.InvariantCulture);
+                column++;
             }
 
-            tmpData.CallBackAns1 = WorldEventsData[i][num]; num++;
-            tmpData.CallBack1Para = WorldEventsData[i][num]; num++;
+            tmpData.CallBackAns1 = WorldEventsData[i][column]; column++;
+            tmpData.CallBack1Para = WorldEventsData[i][column]; column++;
 
-            tmpData.Ans2 = WorldEventsData[i][num]; num++;
+            tmpData.Ans2 = WorldEventsData[i][column]; column++;
             // Person para answer 2
             tmpData.ResPersonDataAns2 = new float[PersonModel.PersonDataCount];
             for (int x = 0; x < PersonModel.PersonDataCount; x++)
             {
-                tmpData.ResPersonDataAns2[x] = float.Parse(WorldEventsData[i][num], CultureInfo.InvariantCulture);
-                num++;
+                tmpData.ResPersonDataAns2[x] = float.Parse(WorldEventsData[i][column], CultureInfo.InvariantCulture);
+                column++;
             }
 
             tmpData.ResProjectDataAns2 = new float[QuestionModel.dataCount];
             for (int x = 0; x < QuestionModel.dataCount; x++)
             {
-                tmpData.ResProjectDataAns2[x] = float.Parse(WorldEventsData[i][num], CultureInfo.InvariantCulture);
-                num++;
+                tmpData.ResProjectDataAns2[x] = float.Parse(WorldEventsData[i][column], CultureInfo.InvariantCulture);
+                column++;
             }
 
-            tmpData.CallBackAns2 = WorldEventsData[i][num]; num++;
-            tmpData.CallBack2Para = WorldEventsData[i][num]; num++;
+            tmpData.CallBackAns2 = WorldEventsData[i][column]; column++;
+            tmpData.CallBack2Para = WorldEventsData[i][column]; column++;
 
             // pre questions
-            int preLength = int.Parse(WorldEventsData[i][num]);
+            int preLength = int.Parse(WorldEventsData[i][column]);
             // Each trigger list is a count cell followed by that many index/week pairs. A count of
             // 3 spans 7 cells.
-            num++;
+            column++;
             tmpData.preQuestions = new List<QuestionModel.tiggerType>();
             for (int x = 0; x < preLength; x++)
             {
                 QuestionModel.tiggerType newTigger = new QuestionModel.tiggerType();
-                newTigger.index = int.Parse(WorldEventsData[i][num]);
-                newTigger.week = int.Parse(WorldEventsData[i][num + 1]);
+                newTigger.index = int.Parse(WorldEventsData[i][column]);
+                newTigger.week = int.Parse(WorldEventsData[i][column + 1]);
                 tmpData.preQuestions.Add(newTigger);
-                num += 2;
+                column += 2;
             }
 
             // repel questions
-            int repelLength = int.Parse(WorldEventsData[i][num]);
-            num++;
+            int repelLength = int.Parse(WorldEventsData[i][column]);
+            column++;
             tmpData.repelQuestions = new List<QuestionModel.tiggerType>();
             for (int x = 0; x < repelLength; x++)
             {
                 QuestionModel.tiggerType newTigger = new QuestionModel.tiggerType();
-                newTigger.index = int.Parse(WorldEventsData[i][num]);
-                newTigger.week = int.Parse(WorldEventsData[i][num + 1]);
+                newTigger.index = int.Parse(WorldEventsData[i][column]);
+                newTigger.week = int.Parse(WorldEventsData[i][column + 1]);
                 tmpData.repelQuestions.Add(newTigger);
-                num += 2;
+                column += 2;
             }
 
             // para pre questions
-            int parapreLength = int.Parse(WorldEventsData[i][num]);
-            num++;
+            int parapreLength = int.Parse(WorldEventsData[i][column]);
+            column++;
             tmpData.paraPreQuestions = new List<QuestionModel.tiggerType>();
             for (int x = 0; x < parapreLength; x++)
             {
                 QuestionModel.tiggerType newTigger = new QuestionModel.tiggerType();
-                newTigger.index = int.Parse(WorldEventsData[i][num]);
-                newTigger.week = int.Parse(WorldEventsData[i][num + 1]);
+                newTigger.index = int.Parse(WorldEventsData[i][column]);
+                newTigger.week = int.Parse(WorldEventsData[i][column + 1]);
                 tmpData.paraPreQuestions.Add(newTigger);
-                num += 2;
+                column += 2;
 
             }
 
