@@ -55,8 +55,8 @@ public class EmploySkillManager : MonoBehaviour
 
     public void InitSkillBank()
     {
-        bool transLate = false;
-        if (transLate) { Debug.Log("--InitSkillBank  Start----------------------"); }
+        bool debug = false;
+        if (debug) { Debug.Log("--InitSkillBank  Start----------------------"); }
         if (skillBank.Count > 0)
         {
             skillBank.Clear();
@@ -199,7 +199,7 @@ public class EmploySkillManager : MonoBehaviour
             }
         }
 
-        if (transLate) { Debug.Log("skillBank Count = " + skillBank.Count); }
+        if (debug) { Debug.Log("skillBank Count = " + skillBank.Count); }
     }
 
     /// <summary>
@@ -274,35 +274,35 @@ public class EmploySkillManager : MonoBehaviour
     /// Every effect except Capa changes a QuestionModel figure by value times level; Capa is
     /// floored to an int, so value 0.4 at level 2 gives 0.
     /// </summary>
-    public void DoOneSkillEffect(stSkillEffect effectList, int m_level)
+    public void DoOneSkillEffect(stSkillEffect m_effect, int m_level)
     {
-        switch (effectList.effect)
+        switch (m_effect.effect)
         {
             case eSkillEffect.Schedule:
-                QuestionModel.instance.changeOneData("ave", effectList.value * m_level, 7, false);
+                QuestionModel.instance.changeOneData("ave", m_effect.value * m_level, 7, false);
                 break;
 
             case eSkillEffect.Dau:
-                QuestionModel.instance.changeOneData("ave", effectList.value * m_level, 0, false);
+                QuestionModel.instance.changeOneData("ave", m_effect.value * m_level, 0, false);
                 break;
 
             case eSkillEffect.Income:
-                QuestionModel.instance.changeOneData("ave", effectList.value * m_level, 1, false);
+                QuestionModel.instance.changeOneData("ave", m_effect.value * m_level, 1, false);
                 break;
 
             case eSkillEffect.Ranking:
-                QuestionModel.instance.changeOneData("ave", effectList.value * m_level, 5, false);
+                QuestionModel.instance.changeOneData("ave", m_effect.value * m_level, 5, false);
                 break;
 
             case eSkillEffect.Bug:
-                QuestionModel.instance.changeOneData("ave", effectList.value * m_level, 2, false);
+                QuestionModel.instance.changeOneData("ave", m_effect.value * m_level, 2, false);
                 break;
 
             case eSkillEffect.Morale:
-                QuestionModel.instance.changeOneData("ave", effectList.value * m_level, 3, false);
+                QuestionModel.instance.changeOneData("ave", m_effect.value * m_level, 3, false);
                 break;
             case eSkillEffect.Capa:
-                tacticModel.instance.CapaUp(Mathf.FloorToInt(effectList.value * m_level));
+                tacticModel.instance.CapaUp(Mathf.FloorToInt(m_effect.value * m_level));
                 break;
 
             default:

@@ -160,7 +160,7 @@ public class EmployeeRecordUIControl : MonoBehaviour
                     (obj) =>
                     {
                         QuestionModel.instance.RemoveEmploy(m_Employ);
-                                    GameObject.Find("Canvas/Gen/EmployeeUI").GetComponent<EmployeeUIControl>().RefEmployees();
+                        GameObject.Find("Canvas/Gen/EmployeeUI").GetComponent<EmployeeUIControl>().RefEmployees();
                         OutAnim();
                         SaveDataModel.SaveData();
                     },
@@ -182,7 +182,7 @@ public class EmployeeRecordUIControl : MonoBehaviour
             transform.Find("back/Skill/Skill" + m_index + "/Tip").GetComponent<Animation>().Play("SkillTipAnim");
             return;
         }
-            if (EmploySkillManager.instance.CheckSkillCDWeek(this.Person.index,m_skill) > 0)
+        if (EmploySkillManager.instance.CheckSkillCDWeek(this.Person.index,m_skill) > 0)
         {
             transform.Find("back/Skill/Skill" + m_index + "/Tip/Title").GetComponent<Text>().text = m_skill.name;
             transform.Find("back/Skill/Skill" + m_index + "/Tip/Summary").GetComponent<Text>().text = m_skill.summary;

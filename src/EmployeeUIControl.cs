@@ -109,8 +109,7 @@ public class EmployeeUIControl : MonoBehaviour
         {
             // The copy is captured by the click lambda, so each seat opens the record of its own
             // employee.
-            QuestionModel.EmploySt employTemp = new QuestionModel.EmploySt();
-            employTemp = employ;
+            QuestionModel.EmploySt employTemp = employ;
             GameObject steat = AddEmptySteat();//座位
             PersonModel.PersonSt personSt = PersonM.GetPersonByIndex(employTemp.PersonIndex);//在人物库中根据员工献策的人物模板序列号匹配到登场人物
             steat.transform.Find("Role/role").GetComponent<RoleUIControl>().ShowImageByIndex(personSt.image);//根据人物形象值随机形象
@@ -165,7 +164,7 @@ public class EmployeeUIControl : MonoBehaviour
     public GameObject AddEmptySteat()
     {
         // 生成座位
-        GameObject steat = Instantiate(SteatPre, Vector2.zero, Quaternion.identity) as GameObject;
+        GameObject steat = Instantiate(SteatPre, Vector2.zero, Quaternion.identity);
         // The seat is re-parented without keeping world position, so it takes the panel's layout.
         // SetAsLastSibling puts it after the existing seats.
         steat.transform.SetParent(GameObject.Find("Canvas/Gen/EmployeeUI/Mask/EmployeeUIPanel/EmployeePanel").transform, false);
@@ -177,7 +176,7 @@ public class EmployeeUIControl : MonoBehaviour
     public void OnAddSteat()
     {
         // 生成座位
-        GameObject steat = AddEmptySteat();
+        AddEmptySteat();
     }
 
     /// <summary>
@@ -282,7 +281,6 @@ public class EmployeeUIControl : MonoBehaviour
         }
 
 
-        string ItemPath = "ItemImage/ItemImage" + ItemIndex.ToString();
         Sprite pImg;
         // A negative ItemIndex means the slot is empty and shows the "Empty" sprite.
         if (ItemIndex >= 0)

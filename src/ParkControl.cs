@@ -97,15 +97,15 @@ public class ParkControl : MonoBehaviour
         if (CurrCDtime > CDtime)
         {
             CurrCDtime = 0;
-            int index = UnityEngine.Random.Range(0, 100);
+            int roll = UnityEngine.Random.Range(0, 100);
             // PersonOnScence goes up on each spawn and down on each Remove result, and caps the
             // number of people at PersonCountMax.
-            if (index < 80 && PersonOnScence < PersonCountMax)
+            if (roll < 80 && PersonOnScence < PersonCountMax)
             {
                 AddPasserby();
                 ShowRoleAll();
             }
-            if (index < 20 && CarStateList.Count < CarCountMax)
+            if (roll < 20 && CarStateList.Count < CarCountMax)
             {
                 AddCar();
             }
@@ -229,7 +229,7 @@ public class ParkControl : MonoBehaviour
                                             }
 
                                         }
-                                        if (bTigger == false)
+                                        if (!bTigger)
                                         {
                                             isAdd = false;
                                         }
@@ -384,8 +384,7 @@ public class ParkControl : MonoBehaviour
                 roleObj.GetComponent<Button>().onClick.AddListener(delegate ()
                 {
                     UIManager.instance.PlayOnButtonAudio();
-                    PersonModel.PersonSt changeperson = roleMoveTemp.role;
-                    UIManager.instance.ShowPersonDialogue(changeperson);
+                    UIManager.instance.ShowPersonDialogue(roleMoveTemp.role);
                 });
 
 
@@ -424,8 +423,7 @@ public class ParkControl : MonoBehaviour
             }
             // MovePath is a struct, so mp is a copy. Every change must be written back through
             // RoleMoveList[i] = mp, or it is lost on the next tick.
-            MovePath mp = new MovePath();
-            mp = RoleMoveList[i];
+            MovePath mp = RoleMoveList[i];
             if (mp.currTime < mp.waitTime)
             {
                 mp.currTime += gameTime;
@@ -719,9 +717,8 @@ public class ParkControl : MonoBehaviour
         m_state.index = -1;
 
         float min = 5000;
-        foreach (CarState temp in CarStateList)
+        foreach (CarState det in CarStateList)
         {
-            CarState det = temp;
             if (det.curPos.x < m_pos.x && (m_pos.x - det.curPos.x) < min)
             {
                 m_state = det;

@@ -58,7 +58,6 @@ public class PersonDialogueControl : MonoBehaviour
     //更改立绘和基础内容
     public void InitData(PersonModel.PersonSt Person) {
         //获取输入角色的角色数据，获取立绘
-        CurrPerson = default;
         CurrPerson = Person;
         PersonImage = RoleModel.instance.GetNature(Person.image);
         BossImage = BossModel.instance.GetBossImage();
@@ -92,11 +91,11 @@ public class PersonDialogueControl : MonoBehaviour
                     Person.EventHisList.RemoveAt(Person.EventHisList.Count - 1);
 
                     CurrWorldEvent = e;
-                    PersonModel.EventHisSt m = new PersonModel.EventHisSt();
-                    m.Answer = 0;
-                    m.EventIndex = e.index;
-                    m.WorldTime = GameManage.instance.GetWorldTime();
-                    CurrEvent = m;
+                    PersonModel.EventHisSt eventHis = new PersonModel.EventHisSt();
+                    eventHis.Answer = 0;
+                    eventHis.EventIndex = e.index;
+                    eventHis.WorldTime = GameManage.instance.GetWorldTime();
+                    CurrEvent = eventHis;
                     CurrPerson.EventHisList.Add(CurrEvent);
 
                     ShowOneDialog(CurrEvent);
@@ -117,22 +116,22 @@ public class PersonDialogueControl : MonoBehaviour
     {
         WorldEventsModel.WorldEventsSt e = WorldEventsModel.instance.GetWorldEvent(CurrPerson);
         CurrWorldEvent = e;
-        PersonModel.EventHisSt m = new PersonModel.EventHisSt();
-        m.Answer = 0;
-        m.EventIndex = e.index;
-        m.WorldTime = GameManage.instance.GetWorldTime();
-        CurrEvent = m;
+        PersonModel.EventHisSt eventHis = new PersonModel.EventHisSt();
+        eventHis.Answer = 0;
+        eventHis.EventIndex = e.index;
+        eventHis.WorldTime = GameManage.instance.GetWorldTime();
+        CurrEvent = eventHis;
         CurrPerson.EventHisList.Add(CurrEvent);
     }
 
     public void GetEmptyEvent() {
         WorldEventsModel.WorldEventsSt e = WorldEventsModel.instance.GetEventByIndex(-1);
         CurrWorldEvent = e;
-        PersonModel.EventHisSt m = new PersonModel.EventHisSt();
-        m.Answer = 0;
-        m.EventIndex = e.index;
-        m.WorldTime = GameManage.instance.GetWorldTime();
-        CurrEvent = m;
+        PersonModel.EventHisSt eventHis = new PersonModel.EventHisSt();
+        eventHis.Answer = 0;
+        eventHis.EventIndex = e.index;
+        eventHis.WorldTime = GameManage.instance.GetWorldTime();
+        CurrEvent = eventHis;
         CurrPerson.EventHisList.Add(CurrEvent);
     }
     public void ShowPersonData(float[] Data) {
@@ -145,12 +144,12 @@ public class PersonDialogueControl : MonoBehaviour
     }
     public void ShowPersonDialog(List<PersonModel.EventHisSt> EventHisList) {
         DialogHeight = 0f;
-        int l = EventHisList.Count;
+        int count = EventHisList.Count;
         int InitDialog=0;
         // Only the most recent 50 entries are drawn, for example entries 30 to 79 of a history of
         // 80.
-        if (l > 50) { InitDialog = l - 50; }//只保留最近的50条消息
-        for (int i = InitDialog; i < l; i++)
+        if (count > 50) { InitDialog = count - 50; }//只保留最近的50条消息
+        for (int i = InitDialog; i < count; i++)
         {
             ShowOneDialog(EventHisList[i]);
         }
@@ -182,15 +181,14 @@ public class PersonDialogueControl : MonoBehaviour
             Dialogue.GetComponent<RectTransform>().localPosition = new Vector3(-12, -DialogHeight- offset, 0);
             // The position is stored so that SetDialoguePanelSize can restore it after the panel
             // is resized.
-            DialogPos p = new DialogPos { RT = Dialogue.GetComponent<RectTransform>(), Pos = new Vector3(-12, -DialogHeight - offset, 0) };
-            DialogPosList.Add(p);
+            DialogPosList.Add(new DialogPos { RT = Dialogue.GetComponent<RectTransform>(), Pos = new Vector3(-12, -DialogHeight - offset, 0) });
             //初始化对话内容
             string text = WorldEvent.Dialog;
             Dialogue.transform.Find("Text").GetComponent<Text>().text = text;
             // Bubble height works out as follows. 3 rows give 20*1.2*3 = 72, and one extra line of
             // padding makes 96. The result is clamped to at least 62, the panel gets 96/4 = 24,
             // and DialogHeight grows by 96+20 = 116.
-            float H = (float)WordSize * 1.2f * CountTextRow(text, WordSize, Weight);
+            float H = WordSize * 1.2f * CountTextRow(text, WordSize, Weight);
             Dialogue.transform.Find("Text").GetComponent<RectTransform>().sizeDelta = new Vector2(Weight, H);
             H += WordSize * 1.2f;
             H = H > 62 ? H : 62;
@@ -208,8 +206,7 @@ public class PersonDialogueControl : MonoBehaviour
             NoNewDialog.name = "NoNewDialog";
             NoNewDialog.transform.SetAsLastSibling();
             NoNewDialog.GetComponent<RectTransform>().localPosition = new Vector3(0, -DialogHeight - offset, 0);
-            DialogPos p = new DialogPos { RT = NoNewDialog.GetComponent<RectTransform>(), Pos = new Vector3(0, -DialogHeight - offset, 0) };
-            DialogPosList.Add(p);
+            DialogPosList.Add(new DialogPos { RT = NoNewDialog.GetComponent<RectTransform>(), Pos = new Vector3(0, -DialogHeight - offset, 0) });
             
         }
         switch (EventHis.Answer)
@@ -250,8 +247,7 @@ public class PersonDialogueControl : MonoBehaviour
         BossDialogue.name = "DialogueBoss";
         BossDialogue.transform.SetAsLastSibling();
         BossDialogue.GetComponent<RectTransform>().localPosition = new Vector3(-12, -DialogHeight - offset, 0);
-        DialogPos p = new DialogPos { RT = BossDialogue.GetComponent<RectTransform>(), Pos = new Vector3(-12, -DialogHeight - offset, 0) };
-        DialogPosList.Add(p);
+        DialogPosList.Add(new DialogPos { RT = BossDialogue.GetComponent<RectTransform>(), Pos = new Vector3(-12, -DialogHeight - offset, 0) });
         //初始化对话内容
         WorldEventsModel.WorldEventsSt WorldEvent = CurrWorldEvent;
         string text = "";
@@ -268,7 +264,7 @@ public class PersonDialogueControl : MonoBehaviour
         BossDialogue.transform.Find("Role/role").GetComponent<RoleUIControl>().ShowImage(BossImage);
         // This uses the same height rule as the employee bubble, so bubbles from both speakers
         // stack without gaps.
-        float H = (float)WordSize * 1.2f * CountTextRow(text, WordSize, Weight);
+        float H = WordSize * 1.2f * CountTextRow(text, WordSize, Weight);
         BossDialogue.transform.Find("Text").GetComponent<RectTransform>().sizeDelta = new Vector2(Weight, H);
         H += WordSize * 1.2f;
         H = H > 62 ? H : 62;
@@ -283,9 +279,7 @@ public class PersonDialogueControl : MonoBehaviour
     /// </summary>
     public void ShowAnsButton(WorldEventsModel.WorldEventsSt WorldEvent)
     {
-        string text1 = WorldEvent.Ans1;
-        string text2 = WorldEvent.Ans2;
-        GameObject.Find("Canvas/Gen/PersonDialog/back/Answer/Answer1/Text").GetComponent<Text>().text = text1;
+        GameObject.Find("Canvas/Gen/PersonDialog/back/Answer/Answer1/Text").GetComponent<Text>().text = WorldEvent.Ans1;
         GameObject.Find("Canvas/Gen/PersonDialog/back/Answer/Answer1").GetComponent<RectTransform>().localScale=new Vector2(1,1);
         switch (WorldEvent.CallBack1Para) {
             default:
@@ -357,7 +351,7 @@ public class PersonDialogueControl : MonoBehaviour
                 YMEvent.instance.SetYMEvent(YMEvent.YMEventID.AD_Show, WorldEvent.CallBack2Para);
                 break;
         }
-        GameObject.Find("Canvas/Gen/PersonDialog/back/Answer/Answer2/Text").GetComponent<Text>().text = text2;
+        GameObject.Find("Canvas/Gen/PersonDialog/back/Answer/Answer2/Text").GetComponent<Text>().text = WorldEvent.Ans2;
         GameObject.Find("Canvas/Gen/PersonDialog/back/Answer/Answer2").GetComponent<RectTransform>().localScale = new Vector2(1, 1);
 
     }
@@ -365,7 +359,7 @@ public class PersonDialogueControl : MonoBehaviour
     {
         // The content panel is at least 566 high. Taller content gets 40 units of bottom margin.
         float ds = DialogHeight > 566f ? DialogHeight + 40f : 566f;
-        (GameObject.Find("Canvas/Gen/PersonDialog/back/DialoguePanel/mask/DialoguePanel").GetComponent<RectTransform>()).sizeDelta = new Vector2(518, ds);
+        GameObject.Find("Canvas/Gen/PersonDialog/back/DialoguePanel/mask/DialoguePanel").GetComponent<RectTransform>().sizeDelta = new Vector2(518, ds);
         Invoke("SetBarToFoot",0.05f);
         // Resizing the panel can shift its children, so every stored bubble position is set again.
         // Bubbles that have been destroyed are skipped.
@@ -545,15 +539,15 @@ public class PersonDialogueControl : MonoBehaviour
         // The person's changes are stored before the employee list and record panels are refreshed
         // from them.
         SavePersonData();
-        GameObject go = GameObject.FindGameObjectWithTag("EmployeeUI");
-        if (go)
+        GameObject employeeUI = GameObject.FindGameObjectWithTag("EmployeeUI");
+        if (employeeUI)
         {
-            go.GetComponent<EmployeeUIControl>().RefOneEmployState(CurrPerson);
+            employeeUI.GetComponent<EmployeeUIControl>().RefOneEmployState(CurrPerson);
         }
-        GameObject go1 = GameObject.FindGameObjectWithTag("EmployeeRecord");
-        if (go1)
+        GameObject employeeRecord = GameObject.FindGameObjectWithTag("EmployeeRecord");
+        if (employeeRecord)
         {
-            go1.GetComponent<EmployeeRecordUIControl>().showSkill();
+            employeeRecord.GetComponent<EmployeeRecordUIControl>().showSkill();
         }
         gameObject.GetComponent<Animation>().Play("UIOutAnim");
     }

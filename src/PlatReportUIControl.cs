@@ -247,13 +247,13 @@ public class PlatReportUIControl : MonoBehaviour
 
         // The churn factor is clamped to 80–120%. With currentData[4] at 0 it is 100%, and 200000
         // players lose 200000 * 0.4 = 80000.
-        float m_Where = 100 - QuestionModel.currentData[4];
-        if (m_Where > 120)
-            m_Where = 120;
-        if (m_Where < 80)
-            m_Where = 80;
-        QuestionModel.instance.remainNum = 1 - 0.4f * m_Where / 100;
-        float m_Churn = m_PlatData.Player * 0.4f * (m_Where / 100);
+        float m_ChurnFactor = 100 - QuestionModel.currentData[4];
+        if (m_ChurnFactor > 120)
+            m_ChurnFactor = 120;
+        if (m_ChurnFactor < 80)
+            m_ChurnFactor = 80;
+        QuestionModel.instance.remainNum = 1 - 0.4f * m_ChurnFactor / 100;
+        float m_Churn = m_PlatData.Player * 0.4f * (m_ChurnFactor / 100);
 
         m_PlatDaraSt.Player = m_PlatData.Player + m_NewAdd - m_Churn;
         // Morale starts at 0 on each report, so it reflects only the toggles made on this screen.
@@ -638,11 +638,9 @@ public class PlatReportUIControl : MonoBehaviour
     {
         foreach (m_PlatData m_PlatData in PlatDataList)
         {
-            m_PlatData m_PlatDataClone = m_PlatData;
-
             // Both current and saved data are passed, so the model can apply the difference made
             // on this screen.
-            QuestionModel.instance.ChangePlatData(m_PlatDataClone.CurrPlatData.PlatName, m_PlatDataClone.CurrPlatData, m_PlatDataClone.SavePlatData);
+            QuestionModel.instance.ChangePlatData(m_PlatData.CurrPlatData.PlatName, m_PlatData.CurrPlatData, m_PlatData.SavePlatData);
         }
 
         //结算自研数据
