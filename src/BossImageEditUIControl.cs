@@ -37,40 +37,40 @@ public class BossImageEditUIControl : MonoBehaviour
     /// Copies the Images array element by element; plain assignment would share the array, and
     /// edits would change OldEdit too.
     /// </summary>
-    public RoleModel.ImageGroup CopyTo(RoleModel.ImageGroup s)
+    public RoleModel.ImageGroup CopyTo(RoleModel.ImageGroup source)
     { 
-        RoleModel.ImageGroup n;
-        n.Images = new RoleModel.ImageNature[RoleModel.ImageNum];
-        n.index = s.index;
+        RoleModel.ImageGroup copy;
+        copy.Images = new RoleModel.ImageNature[RoleModel.ImageNum];
+        copy.index = source.index;
 
         for(int i=0;i< RoleModel.ImageNum;i++)
         {
-            n.Images[i].Index = s.Images[i].Index;
-            n.Images[i].OffsetX = s.Images[i].OffsetX;
-            n.Images[i].OffsetY = s.Images[i].OffsetY;
+            copy.Images[i].Index = source.Images[i].Index;
+            copy.Images[i].OffsetX = source.Images[i].OffsetX;
+            copy.Images[i].OffsetY = source.Images[i].OffsetY;
         }
-        return n;
+        return copy;
     }
 
     public void Inc(GameObject obj)
     {
         uiM.PlayOnButtonAudio();
 
-        RoleModel.RoleImage _E = (RoleModel.RoleImage)(System.Enum.Parse(typeof(RoleModel.RoleImage), obj.name));
-        int rd = CurrEdit.Images[(int)_E].Index;
+        RoleModel.RoleImage part = (RoleModel.RoleImage)(System.Enum.Parse(typeof(RoleModel.RoleImage), obj.name));
+        int imageIndex = CurrEdit.Images[(int)part].Index;
 
         bool isFind = true;
         while (isFind)
         {
             // Steps forward and wraps past ImagesMax to 0; reaching 0 ends the search, so after a
             // full cycle index 0 is used even if it is not available.
-            rd = (rd + 1 > RoleModel.ImagesMax[(int)_E]) ? 0 : (rd + 1);
-            if (rd == 0)//循环过一遍
+            imageIndex = (imageIndex + 1 > RoleModel.ImagesMax[(int)part]) ? 0 : (imageIndex + 1);
+            if (imageIndex == 0)//循环过一遍
                 isFind = false;
-            if (BossM.isCol("RoleImage/" + _E.ToString() + " (" + rd + ")"))//判定可用
+            if (BossM.isCol("RoleImage/" + part.ToString() + " (" + imageIndex + ")"))//判定可用
                 isFind = false;
         }
-        CurrEdit.Images[(int)_E].Index = rd;
+        CurrEdit.Images[(int)part].Index = imageIndex;
         ShowImage();
     }
 
@@ -78,21 +78,21 @@ public class BossImageEditUIControl : MonoBehaviour
     {
         uiM.PlayOnButtonAudio();
 
-        RoleModel.RoleImage _E = (RoleModel.RoleImage)(System.Enum.Parse(typeof(RoleModel.RoleImage), obj.name));
-        int rd = CurrEdit.Images[(int)_E].Index;
+        RoleModel.RoleImage part = (RoleModel.RoleImage)(System.Enum.Parse(typeof(RoleModel.RoleImage), obj.name));
+        int imageIndex = CurrEdit.Images[(int)part].Index;
 
         bool isFind = true;
         while (isFind)
         {
             // Steps backward and wraps from 0 to ImagesMax; stopping at 0 again ends the loop even
             // when 0 is unavailable.
-            rd = (rd - 1 >= 0) ? (rd - 1) : RoleModel.ImagesMax[(int)_E];
-            if (rd == 0)//循环过一遍
+            imageIndex = (imageIndex - 1 >= 0) ? (imageIndex - 1) : RoleModel.ImagesMax[(int)part];
+            if (imageIndex == 0)//循环过一遍
                 isFind = false;
-            if (BossM.isCol("RoleImage/" + _E.ToString() + " (" + rd + ")"))//判定可用
+            if (BossM.isCol("RoleImage/" + part.ToString() + " (" + imageIndex + ")"))//判定可用
                 isFind = false;
         }
-        CurrEdit.Images[(int)_E].Index = rd;
+        CurrEdit.Images[(int)part].Index = imageIndex;
         ShowImage();
     }
 

@@ -238,9 +238,9 @@ public class BossUIControl : MonoBehaviour
     {
         // Random.Range with int arguments excludes the upper bound, so adding 1 gives animations 1
         // to 5.
-        int ranMax = Random.Range(1, CatAnimMax + 1);
-        CatUI.GetComponent<Animator>().SetInteger("Index", ranMax);
-        switch (ranMax)
+        int animIndex = Random.Range(1, CatAnimMax + 1);
+        CatUI.GetComponent<Animator>().SetInteger("Index", animIndex);
+        switch (animIndex)
         {
             case 1: CatUI.GetComponent<RectTransform>().localPosition = new Vector2(0, 18.7f); break;
             // Animation 2 sits lower on the desk than the others.

@@ -46,7 +46,7 @@ public class growUIcontrol : MonoBehaviour
         moveTime += Time.deltaTime;
         // Ticks at most every 0.05 s; moveTime keeps counting when idle, so the first tick after
         // SetGoal can fire on the next frame.
-        if (moveTime > 0.05f&& isMoveing==true) {
+        if (moveTime > 0.05f && isMoveing) {
             MoveExp();
             MoveGoldCoin();
             moveTime = 0;
@@ -126,11 +126,10 @@ public class growUIcontrol : MonoBehaviour
             // Each tick adds one twentieth of the current level span, so a level fills in about 20
             // ticks, about one second.
             float moveNum = (BossNextLevelExp[i] - BossLevelExp[i]) / 20;
-            GameObject BarMask = GameObject.Find("Canvas/Gen/GrowUIPanel/Gen/" + ((BossModel.BossCapa)i).ToString() + "/BarPanel/mask");
             // The last step snaps to the goal instead of overshooting; the panel sound stops only
             // when no bar and no gold are still moving.
             if (GoalExp[i] - BossExp[i] < moveNum) { BossExp[i] = GoalExp[i]; isMoves[i] = false; isMoveing = GetMoveResult();
-                if (isMoveing == false)
+                if (!isMoveing)
                 {
                     transform.Find("Gen/Panel").GetComponent<AudioSource>().Stop();
                 }

@@ -10,11 +10,11 @@ public class initGameSetting : MonoBehaviour
         
         // Scale against a 720x1280 portrait layout, using the smaller of the two ratios so the
         // whole layout fits. On a 1080x1920 screen both ratios are 1.5.
-        float screenHeight = Screen.height / 1280.0f;
-        float screenWidth = Screen.width / 720.0f;
+        float heightRate = Screen.height / 1280.0f;
+        float widthRate = Screen.width / 720.0f;
         
         Debug.Log(string.Format("Screen Height: {0},  Screen Width: {1}", Screen.height, Screen.width));
-        float currRate = screenHeight > screenWidth ? screenWidth : screenHeight;
+        float currRate = heightRate > widthRate ? widthRate : heightRate;
         this.GetComponent<RectTransform>().localScale = new Vector3(currRate,currRate,1);
 
         // Model initialisation runs from this coroutine once the canvas has been scaled.

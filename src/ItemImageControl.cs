@@ -49,7 +49,7 @@ public class ItemImageControl : MonoBehaviour
         }
         for (int i = 0; i < ItemBankCount; i++)
         {
-            if (BossM.isCol("ItemImage/ItemImage" + i) == false)
+            if (!BossM.isCol("ItemImage/ItemImage" + i))
             {
                 transform.Find("back/mask/Panel/Item" + i + "/ItemImage").GetComponent<Image>().color = new Color(0, 0, 0, 0.13333334f);
                 transform.Find("back/mask/Panel/Item" + i).GetComponent<Button>().interactable = false;

@@ -34,7 +34,7 @@ public class OriginUIControl : MonoBehaviour
         UIM = GameObject.Find("uiManager").GetComponent<UIManager>();
 
         myHis.companyName = "测试游戏公司";
-        myHis.rank = ((float)3).ToString("f0");
+        myHis.rank = "3";
         myHis.Assets = UIM.dataNormali(3423200000, 1);
         myHis.gameName = "我要做游戏";
         myHis.gameType = QuestionModel.GameType.RPG;
@@ -137,7 +137,7 @@ public class OriginUIControl : MonoBehaviour
                 Destorythis();
             }
         }
-        else if (GameM.isGameOver == true)
+        else if (GameM.isGameOver)
         {
             GameM.initGameData();
             GameM.initProjectData();
@@ -240,7 +240,7 @@ public class OriginUIControl : MonoBehaviour
                 Destorythis();
             }
         }
-        else if (GameM.isGameOver == true)
+        else if (GameM.isGameOver)
         {
             GameM.initGameData();
             GameM.initProjectData();
@@ -339,7 +339,7 @@ public class OriginUIControl : MonoBehaviour
             {
                 HisTextInfo.transform.Find("gameName").GetComponent<Text>().text = "《" + His.gameName + "》";
                 string myGameTypeText = QuestionModel.instance.GetGameTypeText(His.gameType);
-                HisTextInfo.transform.Find("gameName/gameType").GetComponent<Text>().text = "(" + (myGameTypeText) + ")";
+                HisTextInfo.transform.Find("gameName/gameType").GetComponent<Text>().text = "(" + myGameTypeText + ")";
                 HisTextInfo.transform.Find("GameTime").GetComponent<Text>().text = His.time;
                 HisTextInfo.transform.Find("Player/num").GetComponent<Text>().text = His.dau;
                 HisTextInfo.transform.Find("Profit/num").GetComponent<Text>().text = His.profit;

@@ -237,6 +237,6 @@ public class OverUIControl : MonoBehaviour
     {
         GameManage.instance.RemoveGameState(currGameState);
         GameManage.instance.ChangeToOriginState();
-        Object.Destroy(gameObject);
+        Destroy(gameObject);
     }
 }

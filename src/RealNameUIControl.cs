@@ -3266,7 +3266,7 @@ public class RealNameUIControl : MonoBehaviour
 			// Any character with a code below 127 fails, so Latin letters, digits, spaces and
 			// punctuation are rejected. Any character with code 127 or higher passes this step.
 			// Whether it is a surname is left to the bank check.
-			if ((int)CheckName [i] < 127) {
+			if (CheckName [i] < 127) {
 				RS = false;
 			}
 		}
@@ -3294,7 +3294,7 @@ public class RealNameUIControl : MonoBehaviour
 			// the 18th, the check character, a digit or X or x, whichever of the two lengths was
 			// entered.
 			for (int i = 0; i < 18; i++) {
-				if (((int)CheckID [i] < 48 || (int)CheckID [i] > 57) && !(i == 17 && (CheckID [i] == 'X' || CheckID [i] == 'x'))) {
+				if ((CheckID [i] < 48 || CheckID [i] > 57) && !(i == 17 && (CheckID [i] == 'X' || CheckID [i] == 'x'))) {
 					RS = false;
 				}
 			}
@@ -3409,8 +3409,7 @@ public class RealNameUIControl : MonoBehaviour
 		// and 12-13 as day. A slice that does not parse leaves the value at 0. A year of 0
 		// produces an age near the current year, which the 8..70 range then rejects.
 		int Year = 0;
-		string y = ID.Substring (6, 4);
-		int.TryParse (y, out Year);
+		int.TryParse (ID.Substring (6, 4), out Year);
 		int Month = 0;
 		int.TryParse (ID.Substring (10, 2), out Month);
 		int Day = 0;

@@ -47,10 +47,10 @@ public class RecordUIControl : MonoBehaviour
         // Collection progress as "found/total"; the bar width scales to 81.5 at full. Example: 5
         // of 20 roles gives 20.375 wide. A total of zero gives a NaN or infinite width.
         GameObject.Find("Canvas/Gen/RecordPanel/back/Panel/mask/Panel/RecordTitle/RecordBar1/num").GetComponent<UnityEngine.UI.Text>().text = BossM.RoleNameList.Count + "/" + BossM.RoleCount;
-        GameObject.Find("Canvas/Gen/RecordPanel/back/Panel/mask/Panel/RecordTitle/RecordBar1/BarPanel/mask").GetComponent<RectTransform>().sizeDelta = new Vector2((float)BossM.RoleNameList.Count / (float)BossM.RoleCount * 81.5f, 6);
+        GameObject.Find("Canvas/Gen/RecordPanel/back/Panel/mask/Panel/RecordTitle/RecordBar1/BarPanel/mask").GetComponent<RectTransform>().sizeDelta = new Vector2((float)BossM.RoleNameList.Count / BossM.RoleCount * 81.5f, 6);
 
         GameObject.Find("Canvas/Gen/RecordPanel/back/Panel/mask/Panel/RecordTitle/RecordBar2/num").GetComponent<UnityEngine.UI.Text>().text = BossM.EventIndexList.Count + "/" + BossM.EventCount;
-        GameObject.Find("Canvas/Gen/RecordPanel/back/Panel/mask/Panel/RecordTitle/RecordBar2/BarPanel/mask").GetComponent<RectTransform>().sizeDelta = new Vector2((float)BossM.EventIndexList.Count / (float)BossM.EventCount * 81.5f, 6);
+        GameObject.Find("Canvas/Gen/RecordPanel/back/Panel/mask/Panel/RecordTitle/RecordBar2/BarPanel/mask").GetComponent<RectTransform>().sizeDelta = new Vector2((float)BossM.EventIndexList.Count / BossM.EventCount * 81.5f, 6);
 
         // All-time bests; rankings are shown rounded, large amounts go through dataNormali with
         // one decimal.

@@ -148,7 +148,7 @@ public class TvTxtControl : MonoBehaviour {
                           "好游快爆员工集体出游，被误以为是十胞胎， 瞬间顶上热搜"
                           };
         // The int overload of Random.Range excludes the max, so the index stays within the array.
-        int randTxt = (int)Random.Range(0, TempTxt.Length);
+        int randTxt = Random.Range(0, TempTxt.Length);
 
         return TempTxt[randTxt];
     }

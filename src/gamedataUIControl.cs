@@ -27,7 +27,7 @@ public class gamedataUIControl : MonoBehaviour {
         GameManage.instance.AddGameState(GameManage.GameState.Report);
         // remainNum is a fraction, so 0.253 shows as "25.3%".
         transform.Find("Panel/remain/num").GetComponent<Text>().text = (QuestionM.remainNum * 100).ToString("f1")+"%";
-        transform.Find("Panel/ARPU/num").GetComponent<Text>().text = (QuestionM.ARPUNum).ToString("f2");
+        transform.Find("Panel/ARPU/num").GetComponent<Text>().text = QuestionM.ARPUNum.ToString("f2");
         transform.Find("Panel/DNU/num").GetComponent<Text>().text = UIM.dataNormali(QuestionM.DUNNum,1);
         Debug.Log("QuestionM.DUNNum :" + QuestionM.DUNNum);
         transform.Find("Panel/DAUMax/num").GetComponent<Text>().text = UIM.dataNormali(QuestionM.dauMax,1);
